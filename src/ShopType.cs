@@ -1,0 +1,9 @@
+/// <summary>
+/// Character is value 0, the default section when none is set.
+/// </summary>
+public enum ShopType
+{
+    Character,
+    Item,
+    Star
+}

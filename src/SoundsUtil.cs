@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SoundsUtil : MonoBehaviour
+{
+    public void PlayButtonClickSound()
+    {
+        AudioManager.Instance.PlayButtonClickSound();
+    }
+}
