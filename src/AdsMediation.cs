@@ -395,9 +395,9 @@ public class AdsMediation : MonoBehaviour
 
                 break;
             case AdsType.Unity_FAN_Admob:
-                if (!FBRewardVideo.Instance.ShowRewardedVideo())
+                if (!RewardAdsUnity.Instance.ShowVideoAds())
                 {
-                    if (!RewardAdsUnity.Instance.ShowVideoAds())
+                    if (!FBRewardVideo.Instance.ShowRewardedVideo())
                     {
                         if (AdmobManager.Instance.VideoIsReady())
                             AdmobManager.Instance.ShowRewardBasedVideo();

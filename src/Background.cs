@@ -14,7 +14,7 @@ public class Background : MonoBehaviour
     {
         _backgroundSprite = this.gameObject.GetComponent<SpriteRenderer>();
         int typeBackground;
-        if (TypeOfScene == SceneType.Story)
+        if (TypeOfScene == SceneType.StoriesMode)
         {
             typeBackground = 0;
             if (StageManager.Instance.StageIndex <= 20)

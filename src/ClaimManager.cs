@@ -43,7 +43,7 @@ public class ClaimManager : MonoBehaviour
 
         if (GamePlayManager.Instance != null)
         {
-            if (GamePlayManager.Instance.TypeOfScene == TypeOfScene.MISSION)
+            if (GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode)
             {
                 StageManager.Instance.ReplayTheMission();
                 

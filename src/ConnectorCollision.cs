@@ -1,4 +1,3 @@
-using DG.Tweening;
 using UnityEngine;
 
 /// <summary>
@@ -33,7 +32,7 @@ public class ConnectorCollision : MonoBehaviour
 
             if (ItemsManager.Instance.IsStretching)
             {
-                if (GamePlayManager.Instance.TypeOfScene == SceneType.StoryMode)
+                if (GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode)
                 {
                     GamePlayManager.Instance.StretchGetDot++;
                     GamePlayManager.Instance.CheckAllMissionComplete();
@@ -47,7 +46,7 @@ public class ConnectorCollision : MonoBehaviour
 
             if (ItemsManager.Instance.IsRestrict)
             {
-                if (GamePlayManager.Instance.TypeOfScene == SceneType.StoryMode)
+                if (GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode)
                 {
                     GamePlayManager.Instance.RestrictGetDot++;
                     GamePlayManager.Instance.CheckAllMissionComplete();
@@ -74,7 +73,7 @@ public class ConnectorCollision : MonoBehaviour
         {
             if (ItemsManager.Instance.IsStretching)
             {
-                if (GamePlayManager.Instance.TypeOfScene == SceneType.StoryMode)
+                if (GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode)
                 {
                     GamePlayManager.Instance.StretchingGetStar++;
                     GamePlayManager.Instance.CheckAllMissionComplete();
@@ -88,7 +87,7 @@ public class ConnectorCollision : MonoBehaviour
 
             if (ItemsManager.Instance.IsRestrict)
             {
-                if (GamePlayManager.Instance.TypeOfScene == SceneType.StoryMode)
+                if (GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode)
                 {
                     GamePlayManager.Instance.RestrictingGetStar++;
                     GamePlayManager.Instance.CheckAllMissionComplete();
@@ -104,7 +103,7 @@ public class ConnectorCollision : MonoBehaviour
             // this handler.
             if (ItemsManager.Instance.IsSlowing)
             {
-                if (GamePlayManager.Instance.TypeOfScene == SceneType.StoryMode)
+                if (GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode)
                 {
                     GamePlayManager.Instance.SlowGetStar++;
                     GamePlayManager.Instance.CheckAllMissionComplete();
@@ -115,7 +114,7 @@ public class ConnectorCollision : MonoBehaviour
             // power counter and a stretch or restrict counter in the same contact.
             if (PlayerPrefsManager.Instance.Power)
             {
-                if (GamePlayManager.Instance.TypeOfScene == SceneType.StoryMode)
+                if (GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode)
                 {
                     GamePlayManager.Instance.PowerGetStar++;
                     GamePlayManager.Instance.CheckAllMissionComplete();
@@ -195,7 +194,7 @@ public class ConnectorCollision : MonoBehaviour
         {
             // Treasure always plays its effect and sound. It only counts toward the tally in story
             // mode.
-            if (GamePlayManager.Instance.TypeOfScene == SceneType.StoryMode)
+            if (GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode)
             {
                 PlayerManager.Instance.IncrementTreasure();
             }

@@ -1,4 +1,3 @@
-using DG.Tweening;
 using UnityEngine;
 
 /// <summary>
@@ -23,7 +22,7 @@ public class EndCollision : MonoBehaviour
             // that kills the player may still have been counted.
             if (ItemsManager.Instance.IsStretching)
             {
-                if (GamePlayManager.Instance.TypeOfScene == SceneType.StoryMode)
+                if (GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode)
                 {
                     GamePlayManager.Instance.StretchGetDot++;
                     GamePlayManager.Instance.CheckAllMissionComplete();
@@ -37,7 +36,7 @@ public class EndCollision : MonoBehaviour
 
             if (ItemsManager.Instance.IsRestrict)
             {
-                if (GamePlayManager.Instance.TypeOfScene == SceneType.StoryMode)
+                if (GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode)
                 {
                     GamePlayManager.Instance.RestrictGetDot++;
                     GamePlayManager.Instance.CheckAllMissionComplete();
@@ -82,7 +81,7 @@ public class EndCollision : MonoBehaviour
         {
             if (ItemsManager.Instance.IsStretching)
             {
-                if (GamePlayManager.Instance.TypeOfScene == SceneType.StoryMode)
+                if (GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode)
                 {
                     GamePlayManager.Instance.StretchingGetStar++;
                     // Story-mode star counts here call IsAllMissionStoryComplete, not
@@ -98,7 +97,7 @@ public class EndCollision : MonoBehaviour
 
             if (ItemsManager.Instance.IsRestrict)
             {
-                if (GamePlayManager.Instance.TypeOfScene == SceneType.StoryMode)
+                if (GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode)
                 {
                     GamePlayManager.Instance.RestrictingGetStar++;
                     GamePlayManager.Instance.IsAllMissionStoryComplete();
@@ -112,7 +111,7 @@ public class EndCollision : MonoBehaviour
 
             if (ItemsManager.Instance.IsSlowing)
             {
-                if (GamePlayManager.Instance.TypeOfScene == SceneType.StoryMode)
+                if (GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode)
                 {
                     GamePlayManager.Instance.SlowGetStar++;
                     GamePlayManager.Instance.IsAllMissionStoryComplete();
@@ -121,7 +120,7 @@ public class EndCollision : MonoBehaviour
 
             if (PlayerPrefsManager.Instance.Power)
             {
-                if (GamePlayManager.Instance.TypeOfScene == SceneType.StoryMode)
+                if (GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode)
                 {
                     GamePlayManager.Instance.PowerGetStar++;
                     GamePlayManager.Instance.IsAllMissionStoryComplete();
@@ -159,7 +158,7 @@ public class EndCollision : MonoBehaviour
                 // skulls in endless mode only.
                 if (ItemsManager.Instance.IsStretching)
                 {
-                    if (GamePlayManager.Instance.TypeOfScene == SceneType.StoryMode)
+                    if (GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode)
                     {
                         GamePlayManager.Instance.StretchBreakSkull++;
                         GamePlayManager.Instance.CheckAllMissionComplete();
@@ -173,7 +172,7 @@ public class EndCollision : MonoBehaviour
 
                 if (ItemsManager.Instance.IsRestrict)
                 {
-                    if (GamePlayManager.Instance.TypeOfScene != SceneType.StoryMode)
+                    if (GamePlayManager.Instance.TypeOfScene != SceneType.StoriesMode)
                     {
                         GamePlayManager.Instance.EndlessRestrictCollectSkull++;
                         GamePlayManager.Instance.EndlessCheckForUseItemAndCollect();
@@ -212,7 +211,7 @@ public class EndCollision : MonoBehaviour
         if (col.gameObject.CompareTag("Treasure"))
         {
             // Scene type comes from ShowGameOver.Instance here rather than GamePlayManager.
-            if (ShowGameOver.Instance.TypeOfScene == SceneType.StoryMode)
+            if (ShowGameOver.Instance.TypeOfScene == SceneType.StoriesMode)
             {
                 PlayerManager.Instance.IncrementTreasure();
             }

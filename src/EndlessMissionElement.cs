@@ -35,9 +35,9 @@ public class EndlessMissionElement : MonoBehaviour
 
         SetupStarAndText();
         
-        // Order matters: stars are hidden for Uncomplete, then a stored completion overrides
+        // Order matters: stars are hidden for NotCompleted, then a stored completion overrides
         // Status and shows them, then a stored award makes the button non-interactive.
-        if (this.Status == MissionStatus.Uncomplete)
+        if (this.Status == MissionStatus.NotCompleted)
             DeactiveAllStar();
 
         CheckStatusComplete();
@@ -77,7 +77,7 @@ public class EndlessMissionElement : MonoBehaviour
             return;
         }
         
-        if (Status == MissionStatus.Uncomplete)
+        if (Status == MissionStatus.NotCompleted)
         {
             MissionController.Instance.ShowDetail((int)MissionType, _missionNumber - 1, false);
         }

@@ -175,7 +175,7 @@
       AppsFlyerManager.Instance.LogGameStart();
     }
     // Instruction animations play only for story stages 2 to 5, and each has its own trigger.
-    if (TypeOfScene == SceneType.Story)
+    if (TypeOfScene == SceneType.StoriesMode)
     {
      if (StageManager.Instance.StageIndex == 2)
      {
@@ -238,7 +238,7 @@
    PlayerPrefsManager.Instance.SetLastStarInScene(Star);
    PlayerPrefsManager.Instance.SetLastSkull(Skull);
    PlayerPrefsManager.Instance.SetLastTreasure(Treasure);
-   if (TypeOfScene == SceneType.Story)
+   if (TypeOfScene == SceneType.StoriesMode)
    {
       if (AppsFlyerManager.Instance != null)
       {
@@ -303,7 +303,7 @@
   {
    Score += value;
    GamePlayUIManager.Instance.UpdateScoreText();
-   if (TypeOfScene == SceneType.Story)
+   if (TypeOfScene == SceneType.StoriesMode)
    {
     CheckScoreComplete(Score);
     CheckAllMissionComplete();
@@ -321,7 +321,7 @@
   {
    Star += value;
    GamePlayUIManager.Instance.UpdateStarText();
-   if (TypeOfScene == SceneType.Story)
+   if (TypeOfScene == SceneType.StoriesMode)
    {
     CheckStarComplete(Star);
     CheckAllMissionComplete();
@@ -336,7 +336,7 @@
   {
    Skull += value;
    GamePlayUIManager.Instance.UpdateSkullText();
-   if (TypeOfScene == SceneType.Story)
+   if (TypeOfScene == SceneType.StoriesMode)
    {
     // For a Skull goal with Amount 0, CheckSkullComplete marks it complete on the first skull
     // because value >= 0 holds. The CheckAllMissionComplete call that follows clears it again, so
@@ -356,7 +356,7 @@
   /// </summary>
   public void IncrementIceCube(int value)
   {
-    if (TypeOfScene == SceneType.Story)
+    if (TypeOfScene == SceneType.StoriesMode)
     {
      IceCube += value;
      CheckIceCubeComplete(IceCube);
@@ -369,7 +369,7 @@
   /// </summary>
   public void IncrementSwooden(int value)
   {
-   if (TypeOfScene == SceneType.Story)
+   if (TypeOfScene == SceneType.StoriesMode)
     {
      Wooden += value;
      CheckSwoodenComplete(Wooden);
@@ -381,7 +381,7 @@
   {
    Treasure += 1;
    GamePlayUIManager.Instance.UpdateTreasure();
-   if (TypeOfScene == SceneType.Story)
+   if (TypeOfScene == SceneType.StoriesMode)
    {
     CheckTreasureComplete(Treasure);
      CheckAllMissionComplete();
@@ -931,7 +931,7 @@
   /// </summary>
   public void CheckStretch()
   {
-   if (TypeOfScene == SceneType.Story)
+   if (TypeOfScene == SceneType.StoriesMode)
    {
     _stretchUse += 1;
     int i = StageManager.Instance.StageIndex;
@@ -977,7 +977,7 @@
 
   public void CheckRestrict()
   {
-   if (TypeOfScene == SceneType.Story)
+   if (TypeOfScene == SceneType.StoriesMode)
    {
     _restrictUse += 1 ;
     int i = StageManager.Instance.StageIndex;
@@ -1021,7 +1021,7 @@
 
   public void CheckPower()
   {
-   if (TypeOfScene == SceneType.Story)
+   if (TypeOfScene == SceneType.StoriesMode)
    {
     _powerUse += 1;
     int i = StageManager.Instance.StageIndex;
@@ -1054,7 +1054,7 @@
 
   public void CheckSlow()
   {
-   if (TypeOfScene == SceneType.Story)
+   if (TypeOfScene == SceneType.StoriesMode)
    {
     _slowUse += 1;
     int i = StageManager.Instance.StageIndex;

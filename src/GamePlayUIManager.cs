@@ -56,7 +56,7 @@ public class GamePlayUIManager : MonoBehaviour
         UpdateScoreText();
         UpdateStarText();
         UpdateSkullText();
-        if (GamePlayManager.Instance.TypeOfScene == SceneType.Story)
+        if (GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode)
         {
             UpdateTreasure();
         }
@@ -65,7 +65,7 @@ public class GamePlayUIManager : MonoBehaviour
         {
             UpdateBestScore();
         }
-        if (GamePlayManager.Instance.TypeOfScene == SceneType.Story)
+        if (GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode)
         {
             UpdateTargetScore();
         }
@@ -83,9 +83,9 @@ public class GamePlayUIManager : MonoBehaviour
         int i = StageManager.Instance.StageIndex;
         foreach(Mission mission in StageManager.Instance.StageRequirements[i].Missions)
         {
-            // If several missions are ScoreReached, the last one wins. With none, the text keeps
+            // If several missions are Score, the last one wins. With none, the text keeps
             // its scene value.
-            if(mission.Act == Mission.Action.ScoreReached)
+            if(mission.Act == Act.Score)
             {
                 _targetScore.text = mission.Amount.ToString();
             }

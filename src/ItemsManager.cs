@@ -291,7 +291,7 @@ public class ItemsManager : MonoBehaviour
 
         if (PlayerPrefsManager.Instance.CanStretch())
         {
-            if (GamePlayManager.Instance.TypeOfScene == SceneType.NormalMode)
+            if (GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode)
             {
                 if (PlayerPrefsManager.Instance.Power)
                 {
@@ -514,7 +514,7 @@ public class ItemsManager : MonoBehaviour
             // that reads the power state sees it as active.
             PlayerPrefsManager.Instance.UsingPower();
 
-            if (GamePlayManager.Instance.TypeOfScene == SceneType.NormalMode)
+            if (GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode)
             {
                 if (_isStretching)
                 {

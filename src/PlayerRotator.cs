@@ -113,7 +113,7 @@ public class PlayerRotator : MonoBehaviour
     }
     private void Update()
     {
-        if (GamePlayManager.Instance.TypeOfScene == TypeSceneManager.DailyChallenge && Success)
+        if (GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode && Success)
         {
             SlowDownRotation();
             // The flag limits the effect to a single spawn per success.

@@ -48,7 +48,7 @@ public class ScreenTransition : MonoBehaviour
         // Original; otherwise they carry over to the next scene.
         if (GamePlayManager.Instance != null)
         {
-            if (GamePlayManager.Instance.TypeOfScene == TypeOfScene.Original)
+            if (GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode)
             {
                 /* RESET MISSION */
                 

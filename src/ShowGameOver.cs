@@ -110,7 +110,7 @@ public class ShowGameOver : MonoBehaviour
         _claimButton.onClick.AddListener(ShowInterstitialOrShowClaim);
 
         _replayButton.onClick.AddListener(ReplayGame);
-        if (TypeOfScene == SceneType.MissionMode)
+        if (TypeOfScene == SceneType.StoriesMode)
         {
             _nextStage.gameObject.SetActive(false);
             _nextStage.onClick.AddListener(SuccesToNextStage);
@@ -125,7 +125,7 @@ public class ShowGameOver : MonoBehaviour
     {
         HideMissionDetail();
         _timeCountDownOverText.text = _timer.ToString(NumberFormatInfo.InvariantInfo);
-        if (TypeOfScene == SceneType.MissionMode)
+        if (TypeOfScene == SceneType.StoriesMode)
         {
             _timeCountDownSuccessText.text = _timer.ToString(NumberFormatInfo.InvariantInfo);
             _successGroup.alpha = 0;
@@ -188,7 +188,7 @@ public class ShowGameOver : MonoBehaviour
         PlayerPrefsManager.Instance.SetLastStarInScene(0);
         PlayerPrefsManager.Instance.SetLastSkull(0);
         PlayerPrefsManager.Instance.SetLastTreasure(0);
-        if (TypeOfScene == SceneType.MissionMode)
+        if (TypeOfScene == SceneType.StoriesMode)
         {
             StageManager.Instance.ReplayTheMission();
             PlayerPrefsManager.Instance.SetStretchingGetStar(0);
@@ -260,7 +260,7 @@ public class ShowGameOver : MonoBehaviour
         PlayerPrefsManager.Instance.SetLastStarInScene(0);
         PlayerPrefsManager.Instance.SetLastSkull(0);
         PlayerPrefsManager.Instance.SetLastTreasure(0);
-        if (TypeOfScene == SceneType.MissionMode)
+        if (TypeOfScene == SceneType.StoriesMode)
         {
             AppsFlyerManager.Instance.LogButtonReplayStoriesPress();
             StageManager.Instance.ReplayTheMission();
@@ -392,7 +392,7 @@ public class ShowGameOver : MonoBehaviour
     /// </summary>
     public void ShowGameSuccess(float time)
     {
-        if (TypeOfScene == SceneType.MissionMode)
+        if (TypeOfScene == SceneType.StoriesMode)
         {
             _nextStage.gameObject.SetActive(true);
             _showingSuccess = true;
@@ -439,7 +439,7 @@ public class ShowGameOver : MonoBehaviour
         yield return new WaitForSeconds(time);
         StartCoroutine(ActiveCanvasGroup(_gameOverGroup));
         _handleStarClaim.SetStarTextWhenOver();
-        if (TypeOfScene == SceneType.MissionMode && !_showingSuccess)
+        if (TypeOfScene == SceneType.StoriesMode && !_showingSuccess)
         {
             GetMissionDetail(true);
             SetContentForMission(true);
@@ -453,7 +453,7 @@ public class ShowGameOver : MonoBehaviour
         StartCoroutine(CountDownOverCo(_gameOverGroup, _timeCountDownOverText));
         // On every stage index divisible by 20 (20, 40, and also 0), progress is saved and scene 3
         // loads immediately instead of leaving the game-over panel up.
-        if (GamePlayManager.Instance.TypeOfScene == SceneType.MissionMode
+        if (GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode
             && CheckMissionLastStage())
         {
             PlayerPrefsManager.Instance.SetStagePlayLastOfMap(StageManager.Instance.StageIndex);
@@ -589,7 +589,7 @@ public class ShowGameOver : MonoBehaviour
     /// </summary>
     IEnumerator DownFillAmountCo(Image fillAmountImage)
     {
-        if (GamePlayManager.Instance.TypeOfScene == SceneType.MissionMode)
+        if (GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode)
         {
             float time = _timer;
             while (time > 0)
@@ -756,7 +756,7 @@ public class ShowGameOver : MonoBehaviour
     /// </summary>
     private void HideMissionDetail()
     {
-        if (GamePlayManager.Instance.TypeOfScene == SceneType.MissionMode)
+        if (GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode)
         {
             Time.timeScale = 1;
             _detailsGroup.alpha = 0;

@@ -6,7 +6,7 @@ public class SkullCaution : MonoBehaviour
     readonly int _showHash = Animator.StringToHash("show");
     void Start()
     {
-        if(GamePlayManager.Instance.TypeOfScene == SceneType.Story && StageManager.Instance.StageIndex == 3)
+        if(GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode && StageManager.Instance.StageIndex == 3)
         {
             ShowCaution();
         }

@@ -1,7 +1,6 @@
 using System;
 using Random = System.Random;
 using UnityEngine;
-using UnityEngine.Playables;
 
 public class Star : MonoBehaviour
 {

@@ -32,7 +32,7 @@ namespace Prinetor.Scripts.Manager.VibrationManager
         public void Vibrate(int timeInMilisecond)
         {
             if (Enabled)
-                Vibration.Vibrate(timeInMilisecond);
+                DeviceVibration.Vibrate(timeInMilisecond);
         }
     }
 }

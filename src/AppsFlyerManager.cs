@@ -7,14 +7,28 @@ using UnityEngine.SceneManagement;
 /// Each method sends one Unity Analytics custom event. Reports group by event name and parameter
 /// key, so renaming either one starts a separate series.
 /// </summary>
-public class AnalyticsManager : MonoBehaviour
+public class AppsFlyerManager : MonoBehaviour
 {
+    private static AppsFlyerManager _instance;
+    public static AppsFlyerManager Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = FindObjectOfType<AppsFlyerManager>();
+            }
+
+            return _instance;
+        }
+    }
+
     public void LogGameStart()
     {
         Analytics.CustomEvent("Game_start");
     }
 
-    public void LogGameOverForStories()
+    public void LogGameOverForStoriesMode()
     {
         const string eventName = "Game_over_stories";
         // Stage and score are read at the moment of the call. This must run before anything resets
@@ -27,7 +41,7 @@ public class AnalyticsManager : MonoBehaviour
         Analytics.CustomEvent(eventName, eventValue);
     }
 
-    public void LogGameOverForEndless()
+    public void LogGameOverForEndlessMode()
     {
         const string eventName = "Game_over_endless";
         // The high score is read from prefs at call time. If a new record is saved before this
@@ -157,7 +171,7 @@ public class AnalyticsManager : MonoBehaviour
         Analytics.CustomEvent("Claim_star_success");
     }
 
-    public void LogGetItemsPress()
+    public void LogGetItemsClaimPopupPress()
     {
         Analytics.CustomEvent("Button_get_items_pressed");
     }
@@ -202,11 +216,11 @@ public class AnalyticsManager : MonoBehaviour
         Analytics.CustomEvent("Button_shop_in_pause_press");
     }
 
-    public void LogButtonBuyStretchAtScene()
+    public void LogBuyStretchAtScene()
     {
         var whatScene = "";
         // Any scene type other than Stories is reported as "Endless".
-        whatScene = GamePlayManager.Instance.TypeOfScene == TypeOfScene.Stories ? "Stories" : "Endless";
+        whatScene = GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode ? "Stories" : "Endless";
 
         var eventName = "BuyStretchAtScene";
         var eventValue = new Dictionary<string, object>
@@ -216,10 +230,10 @@ public class AnalyticsManager : MonoBehaviour
         Analytics.CustomEvent(eventName, eventValue);
     }
 
-    public void LogButtonBuyRestrictAtScene()
+    public void LogBuyRestrictAtScene()
     {
         var whatScene = "";
-        whatScene = GamePlayManager.Instance.TypeOfScene == TypeOfScene.Stories ? "Stories" : "Endless";
+        whatScene = GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode ? "Stories" : "Endless";
 
         var eventName = "BuyRestrictAtScene";
         var eventValue = new Dictionary<string, object>
@@ -229,10 +243,10 @@ public class AnalyticsManager : MonoBehaviour
         Analytics.CustomEvent(eventName, eventValue);
     }
 
-    public void LogButtonBuyPowerAtScene()
+    public void LogBuyPowerAtScene()
     {
         var whatScene = "";
-        whatScene = GamePlayManager.Instance.TypeOfScene == TypeOfScene.Stories ? "Stories" : "Endless";
+        whatScene = GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode ? "Stories" : "Endless";
 
         var eventName = "BuyPowerAtScene";
         var eventValue = new Dictionary<string, object>
@@ -242,10 +256,10 @@ public class AnalyticsManager : MonoBehaviour
         Analytics.CustomEvent(eventName, eventValue);
     }
 
-    public void LogButtonBuySlowAtScene()
+    public void LogBuySlowAtScene()
     {
         var whatScene = "";
-        whatScene = GamePlayManager.Instance.TypeOfScene == TypeOfScene.Stories ? "Stories" : "Endless";
+        whatScene = GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode ? "Stories" : "Endless";
 
         var eventName = "BuySlowAtScene";
         var eventValue = new Dictionary<string, object>
@@ -262,7 +276,7 @@ public class AnalyticsManager : MonoBehaviour
     public void UseItemStretch()
     {
         var whatScene = "";
-        whatScene = GamePlayManager.Instance.TypeOfScene == TypeOfScene.Stories ? "Stories" : "Endless";
+        whatScene = GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode ? "Stories" : "Endless";
 
         var eventName = "SupportItem_Extend_used";
         var eventValue = new Dictionary<string, object>
@@ -275,7 +289,7 @@ public class AnalyticsManager : MonoBehaviour
     public void UseItemRestrict()
     {
         var whatScene = "";
-        whatScene = GamePlayManager.Instance.TypeOfScene == TypeOfScene.Stories ? "Stories" : "Endless";
+        whatScene = GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode ? "Stories" : "Endless";
 
         var eventName = "SupportItem_Shorten_used";
         var eventValue = new Dictionary<string, object>
@@ -288,7 +302,7 @@ public class AnalyticsManager : MonoBehaviour
     public void UseItemPower()
     {
         var whatScene = "";
-        whatScene = GamePlayManager.Instance.TypeOfScene == TypeOfScene.Stories ? "Stories" : "Endless";
+        whatScene = GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode ? "Stories" : "Endless";
 
         var eventName = "SupportItem_Power_used";
         var eventValue = new Dictionary<string, object>
@@ -301,7 +315,7 @@ public class AnalyticsManager : MonoBehaviour
     public void UseItemSlow()
     {
         var whatScene = "";
-        whatScene = GamePlayManager.Instance.TypeOfScene == TypeOfScene.Stories ? "Stories" : "Endless";
+        whatScene = GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode ? "Stories" : "Endless";
 
         var eventName = "SupportItem_Slow_used";
         var eventValue = new Dictionary<string, object>
@@ -419,27 +433,27 @@ public class AnalyticsManager : MonoBehaviour
         Analytics.CustomEvent("Facebook_Interstitial_viewed");
     }
 
-    public void LogFacebookVideoRewardViewed()
+    public void TrackVideoRewardFANViewed()
     {
         Analytics.CustomEvent("Facebook_videoreward_viewed");
     }
 
-    public void LogFacebookVideoRewardCompleted()
+    public void TrackVideoRewardFANFinished()
     {
         Analytics.CustomEvent("Facebook_videoreward_completed");
     }
     
-    public void LogApplovinInterstitialViewed()
+    public void TrackInterstitialAppLovinView()
     {
         Analytics.CustomEvent("Applovin_Interstitial_viewed");
     }
 
-    public void LogApplovinVideoRewardViewed()
+    public void TrackVideoRewardAppLovinViewed()
     {
         Analytics.CustomEvent("Applovin_videoreward_viewed");
     }
 
-    public void LogApplovinVideoRewardCompleted()
+    public void TrackVideoRewardAppLovinFinished()
     {
         Analytics.CustomEvent("Applovin_videoreward_completed");
     }
@@ -459,16 +473,21 @@ public class AnalyticsManager : MonoBehaviour
         Analytics.CustomEvent("Unity_videoreward_completed");
     }
 
-    public void LogButtonMissionEndlessPres()
+    public void LogButtonMissionEndlessPress()
     {
         Analytics.CustomEvent("Button_mission_endless_press");
+    }
+
+    public void LogButtonMissionStoriesPress()
+    {
+        Analytics.CustomEvent("Button_mission_stories_press");
     }
 
     /// <summary>
     /// Type 0 is Easy and 1 is Medium. Every other value, including negatives, is reported as Hard.
     /// The mission number is passed through unchanged.
     /// </summary>
-    public void LogClaimMissionEndless(int type, int mission)
+    public void LogClaimEndlessMode(int type, int mission)
     {
         var typeStr = string.Empty;
         if (type == 0)
@@ -512,7 +531,7 @@ public class AnalyticsManager : MonoBehaviour
         Analytics.CustomEvent("Ads_unity_reward_video_finished");
     }
     
-    public void TrackInterstitialRewardUnityView()
+    public void TrackInterstitialUnityView()
     {
         Analytics.CustomEvent("Ads_unity_interstitial_viewed");
     }
