@@ -99,14 +99,17 @@ public class ConnectorCollision : MonoBehaviour
                 }
             }
 
-            // Slow counts stars only in story mode. Endless mode keeps no slow-star counter in
-            // this handler.
             if (ItemsManager.Instance.IsSlowing)
             {
                 if (GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode)
                 {
                     GamePlayManager.Instance.SlowGetStar++;
                     GamePlayManager.Instance.CheckAllMissionComplete();
+                }
+                else
+                {
+                    GamePlayManager.Instance.EndlessSlowCollectStar++;
+                    GamePlayManager.Instance.EndlessCheckForUseItemAndCollect();
                 }
             }
 

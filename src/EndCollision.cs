@@ -116,6 +116,11 @@ public class EndCollision : MonoBehaviour
                     GamePlayManager.Instance.SlowGetStar++;
                     GamePlayManager.Instance.IsAllMissionStoryComplete();
                 }
+                else
+                {
+                    GamePlayManager.Instance.EndlessSlowCollectStar++;
+                    GamePlayManager.Instance.EndlessCheckForUseItemAndCollect();
+                }
             }
 
             if (PlayerPrefsManager.Instance.Power)

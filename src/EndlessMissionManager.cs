@@ -31,6 +31,11 @@ public class EndlessMissionManager : MonoBehaviour
 
     #region UnityBehaviorMethods
 
+    private void Awake()
+    {
+        JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("EndlessMissions").text, this);
+    }
+
     private void Start()
     {
         SetCompleteFromDataToList();
