@@ -622,6 +622,7 @@ public class ItemsManager : MonoBehaviour
         // Time scale is reset to 1, not to the value it had before slow motion started.
         Time.timeScale = 1;
         SlowColor(PlayerPrefsManager.Instance.CanSlow());
+        _slowButton.enabled = true;
     }
 
     private IEnumerator FillAmountCo(Image img)
