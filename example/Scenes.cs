@@ -253,7 +253,7 @@ public static class Scenes
 
     private static void Spawners()
     {
-        Spawner<EnemySpawner>("Dot", 1.5f, typeof(EnemyCoinDestroy));
+        Spawner<EnemySpawner>("Enemy", 1.5f, typeof(EnemyCoinDestroy));
         Spawner<StarSpawner>("Star", 4f, typeof(Star), typeof(DestroyStar));
         Spawner<SkullSpawner>("Skull", 6f, typeof(Animator), typeof(Skull), typeof(DestroySkull));
         Spawner<TreasureSpawner>("Treasure", 10f, typeof(DestroyTreasure));

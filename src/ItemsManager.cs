@@ -304,6 +304,8 @@ public class ItemsManager : MonoBehaviour
                 
             }
             AppsFlyerManager.Instance.UseItemStretch();
+            // Marked before the mission checks, as power is, so that they see stretch as active.
+            _isStretching = true;
             GamePlayManager.Instance.EndlessCheckForUseItemAndCollect();
             CameraShake.Instance.ShakeEquipItem();
             
@@ -320,7 +322,6 @@ public class ItemsManager : MonoBehaviour
             PlayerRotator.Instance.IsTimeScaleLine = true;
             AudioManager.Instance.PlayButtonClickSound();
             
-            _isStretching = true;
             PlayerRotator.Instance.IsPressStretchButton = true;
             PlayerConfig.Instance.Distance = _stretchConst;
             PlayerPrefsManager.Instance.SubtractStretch();

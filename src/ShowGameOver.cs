@@ -370,7 +370,8 @@ public class ShowGameOver : MonoBehaviour
     }
 
     /// <summary>
-    /// The death count resets even when the remove-ads flag suppresses the ad.
+    /// The death count resets even when the remove-ads flag suppresses the ad; the claim popup then
+    /// shows at once.
     /// </summary>
     private void ShowInterstialAdsAndReset()
     {
@@ -380,6 +381,10 @@ public class ShowGameOver : MonoBehaviour
         if (!PlayerPrefsManager.Instance.GetRemoveAds)
         {
             AdsMediation.Instance.ShowInterstitialAds();
+        }
+        else
+        {
+            ShowClaimPopup();
         }
         PlayerPrefsManager.Instance.ResetDeathCount();
     }

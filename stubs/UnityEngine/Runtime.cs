@@ -558,7 +558,8 @@ namespace UnityEngine
             foreach (Component c in _components.ToArray())
             {
                 MonoBehaviour mb = c as MonoBehaviour;
-                if (mb == null || mb._started || !Runs(mb))
+                // As in the engine, an object already queued for destruction never starts.
+                if (mb == null || mb._started || !Runs(mb) || mb._destroyQueued || mb._gameObject._destroyQueued)
                 {
                     continue;
                 }
