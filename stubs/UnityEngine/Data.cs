@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
-using System.Text;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -14,25 +13,13 @@ namespace UnityEngine
     public enum ThreadPriority
     {
         Low = 0,
-        BelowNormal = 1,
-        Normal = 2,
-        High = 4
+        BelowNormal = 1
     }
 
     public enum NetworkReachability
     {
         NotReachable = 0,
-        ReachableViaCarrierDataNetwork = 1,
         ReachableViaLocalAreaNetwork = 2
-    }
-
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13
     }
 
     public static class Application
@@ -42,50 +29,15 @@ namespace UnityEngine
 
         public static int targetFrameRate { get; set; }
         public static ThreadPriority backgroundLoadingPriority { get; set; }
-        public static bool runInBackground { get; set; }
 
         public static NetworkReachability internetReachability
         {
             get { return _reachability; }
         }
 
-        public static RuntimePlatform platform
-        {
-            get { return RuntimePlatform.Android; }
-        }
-
-        public static bool isEditor
-        {
-            get { return false; }
-        }
-
-        public static bool isMobilePlatform
-        {
-            get { return true; }
-        }
-
-        public static string version
-        {
-            get { return "1.0"; }
-        }
-
-        public static string identifier
-        {
-            get { return "com.example.game"; }
-        }
-
-        public static string persistentDataPath
-        {
-            get { return Path.GetTempPath(); }
-        }
-
         public static void OpenURL(string url)
         {
             _openedUrls.Add(url);
-        }
-
-        public static void Quit()
-        {
         }
 
         internal static void Reset()
@@ -109,32 +61,12 @@ namespace UnityEngine
             }
         }
 
-        public static void Log(object message, Object context)
-        {
-            Log(message);
-        }
-
-        public static void LogFormat(string format, params object[] args)
-        {
-            Log(string.Format(format, args));
-        }
-
         public static void LogWarning(object message)
         {
             if (Host.Verbose)
             {
                 Console.WriteLine("Warning: " + message);
             }
-        }
-
-        public static void LogWarning(object message, Object context)
-        {
-            LogWarning(message);
-        }
-
-        public static void LogWarningFormat(string format, params object[] args)
-        {
-            LogWarning(string.Format(format, args));
         }
 
         public static void LogError(object message)
@@ -144,59 +76,11 @@ namespace UnityEngine
             Console.Error.WriteLine("Error: " + text);
         }
 
-        public static void LogError(object message, Object context)
-        {
-            LogError(message);
-        }
-
-        public static void LogErrorFormat(string format, params object[] args)
-        {
-            LogError(string.Format(format, args));
-        }
-
         public static void LogException(Exception exception)
         {
             string text = exception == null ? "Null exception" : exception.ToString();
             _errors.Add(text);
             Console.Error.WriteLine("Exception: " + text);
-        }
-
-        public static void LogException(Exception exception, Object context)
-        {
-            LogException(exception);
-        }
-
-        public static void Assert(bool condition)
-        {
-            if (!condition)
-            {
-                LogError("Assertion failed");
-            }
-        }
-
-        public static void Assert(bool condition, object message)
-        {
-            if (!condition)
-            {
-                LogError("Assertion failed: " + message);
-            }
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end)
-        {
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end, Color color)
-        {
-        }
-
-        public static void DrawRay(Vector3 start, Vector3 dir)
-        {
-        }
-
-        public static bool isDebugBuild
-        {
-            get { return false; }
         }
     }
 
@@ -221,11 +105,6 @@ namespace UnityEngine
             _store[key] = value;
         }
 
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
         public static float GetFloat(string key, float defaultValue)
         {
             object v;
@@ -235,37 +114,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value)
         {
             _store[key] = value;
-        }
-
-        public static string GetString(string key)
-        {
-            return GetString(key, "");
-        }
-
-        public static string GetString(string key, string defaultValue)
-        {
-            object v;
-            return _store.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
-        }
-
-        public static void SetString(string key, string value)
-        {
-            _store[key] = value ?? "";
-        }
-
-        public static bool HasKey(string key)
-        {
-            return _store.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            _store.Remove(key);
-        }
-
-        public static void DeleteAll()
-        {
-            _store.Clear();
         }
 
         public static void Save()
@@ -377,11 +225,6 @@ namespace UnityEngine
         {
             get { return _text; }
         }
-
-        public byte[] bytes
-        {
-            get { return Encoding.UTF8.GetBytes(_text); }
-        }
     }
 
     public static class Resources
@@ -389,11 +232,6 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object
         {
             return Load(path, typeof(T)) as T;
-        }
-
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
         }
 
         public static Object Load(string path, Type systemTypeInstance)
@@ -419,34 +257,10 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static void UnloadUnusedAssets()
-        {
-        }
     }
 
     public static class JsonUtility
     {
-        public static T FromJson<T>(string json)
-        {
-            return (T)FromJson(json, typeof(T));
-        }
-
-        public static object FromJson(string json, Type type)
-        {
-            if (string.IsNullOrEmpty(json))
-            {
-                return null;
-            }
-            if (typeof(Object).IsAssignableFrom(type))
-            {
-                throw new ArgumentException("Cannot deserialize JSON to new instances of type '" + type.Name + ".'");
-            }
-            object obj = Activator.CreateInstance(type, true);
-            FromJsonOverwrite(json, obj);
-            return obj;
-        }
-
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
             if (objectToOverwrite == null)
@@ -647,119 +461,6 @@ namespace UnityEngine
                 items.Add(v);
             }
             return items;
-        }
-
-        public static string ToJson(object obj)
-        {
-            return ToJson(obj, false);
-        }
-
-        public static string ToJson(object obj, bool prettyPrint)
-        {
-            if (obj == null)
-            {
-                return "";
-            }
-            using (MemoryStream ms = new MemoryStream())
-            {
-                using (Utf8JsonWriter w = new Utf8JsonWriter(ms, new JsonWriterOptions { Indented = prettyPrint }))
-                {
-                    WriteObject(w, obj, 0);
-                }
-                return Encoding.UTF8.GetString(ms.ToArray());
-            }
-        }
-
-        private static void WriteObject(Utf8JsonWriter w, object obj, int depth)
-        {
-            w.WriteStartObject();
-            foreach (FieldInfo f in Fields(obj.GetType()))
-            {
-                if (typeof(Delegate).IsAssignableFrom(f.FieldType))
-                {
-                    continue;
-                }
-                w.WritePropertyName(f.Name);
-                WriteValue(w, f.GetValue(obj), f.FieldType, depth + 1);
-            }
-            w.WriteEndObject();
-        }
-
-        private static void WriteValue(Utf8JsonWriter w, object v, Type type, int depth)
-        {
-            if (v == null)
-            {
-                if (type == typeof(string))
-                {
-                    w.WriteStringValue("");
-                }
-                else if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
-                {
-                    w.WriteStartArray();
-                    w.WriteEndArray();
-                }
-                else if (typeof(Object).IsAssignableFrom(type))
-                {
-                    w.WriteStartObject();
-                    w.WriteNumber("instanceID", 0);
-                    w.WriteEndObject();
-                }
-                else
-                {
-                    w.WriteStartObject();
-                    w.WriteEndObject();
-                }
-                return;
-            }
-            Type t = v.GetType();
-            if (v is string)
-            {
-                w.WriteStringValue((string)v);
-            }
-            else if (v is bool)
-            {
-                w.WriteBooleanValue((bool)v);
-            }
-            else if (t.IsEnum)
-            {
-                w.WriteNumberValue(System.Convert.ToInt64(v, CultureInfo.InvariantCulture));
-            }
-            else if (v is float)
-            {
-                w.WriteNumberValue((float)v);
-            }
-            else if (v is double)
-            {
-                w.WriteNumberValue((double)v);
-            }
-            else if (t.IsPrimitive)
-            {
-                w.WriteNumberValue(System.Convert.ToInt64(v, CultureInfo.InvariantCulture));
-            }
-            else if (v is Object)
-            {
-                w.WriteStartObject();
-                w.WriteNumber("instanceID", ((Object)v).GetInstanceID());
-                w.WriteEndObject();
-            }
-            else if (v is IList)
-            {
-                Type elem = t.IsArray ? t.GetElementType() : (t.IsGenericType ? t.GetGenericArguments()[0] : typeof(object));
-                w.WriteStartArray();
-                foreach (object item in (IList)v)
-                {
-                    WriteValue(w, item, elem, depth + 1);
-                }
-                w.WriteEndArray();
-            }
-            else if (depth < 10)
-            {
-                WriteObject(w, v, depth);
-            }
-            else
-            {
-                w.WriteNullValue();
-            }
         }
     }
 }

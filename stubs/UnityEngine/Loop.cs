@@ -1,5 +1,4 @@
 // Part of the Unity engine stand-in: Time, coroutines and yield instructions, and the frame loop.
-using System;
 
 namespace UnityEngine
 {
@@ -9,21 +8,12 @@ namespace UnityEngine
 
         internal static double _time;
         internal static double _unscaledTime;
-        internal static double _levelLoadTime;
         private static float _timeScale = 1f;
         private static float _deltaTime;
-        private static float _unscaledDeltaTime;
         private static int _frameCount;
 
-        public static float time { get { return (float)_time; } }
-        public static float unscaledTime { get { return (float)_unscaledTime; } }
-        public static float realtimeSinceStartup { get { return (float)_unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return (float)(_time - _levelLoadTime); } }
         public static float deltaTime { get { return _deltaTime; } }
-        public static float unscaledDeltaTime { get { return _unscaledDeltaTime; } }
-        public static float smoothDeltaTime { get { return _deltaTime; } }
         public static float fixedDeltaTime { get; set; }
-        public static float fixedTime { get { return (float)_time; } }
         public static float maximumDeltaTime { get; set; }
         public static int frameCount { get { return _frameCount; } }
 
@@ -45,10 +35,8 @@ namespace UnityEngine
         {
             _time = 0;
             _unscaledTime = 0;
-            _levelLoadTime = 0;
             _timeScale = 1f;
             _deltaTime = 0f;
-            _unscaledDeltaTime = 0f;
             _frameCount = 0;
             fixedDeltaTime = 0.02f;
             maximumDeltaTime = 1f / 3f;
@@ -57,7 +45,6 @@ namespace UnityEngine
         internal static void Advance()
         {
             _frameCount++;
-            _unscaledDeltaTime = FrameLength;
             _deltaTime = FrameLength * _timeScale;
             _unscaledTime += FrameLength;
             _time += (double)FrameLength * _timeScale;
@@ -85,9 +72,7 @@ namespace UnityEngine
         }
 
         internal MonoBehaviour _owner;
-        internal System.Collections.IEnumerator _routine;
         internal readonly System.Collections.Generic.Stack<System.Collections.IEnumerator> _stack = new System.Collections.Generic.Stack<System.Collections.IEnumerator>();
-        internal string _methodName;
         internal bool _done;
         internal Wait _wait;
         internal int _yieldFrame;
@@ -114,10 +99,6 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
     public abstract class CustomYieldInstruction : System.Collections.IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -134,69 +115,6 @@ namespace UnityEngine
 
         public virtual void Reset()
         {
-        }
-    }
-
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private readonly float _seconds;
-        private double _until = -1;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            _seconds = time;
-        }
-
-        public float waitTime
-        {
-            get { return _seconds; }
-        }
-
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (_until < 0)
-                {
-                    _until = Time._unscaledTime + _seconds;
-                }
-                if (Time._unscaledTime + 1e-5 >= _until)
-                {
-                    _until = -1;
-                    return false;
-                }
-                return true;
-            }
-        }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> _predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            _predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return !_predicate(); }
-        }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> _predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            _predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return _predicate(); }
         }
     }
 

@@ -2,20 +2,12 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
     public enum SendMessageOptions
     {
-        RequireReceiver = 0,
-        DontRequireReceiver = 1
-    }
-
-    public enum HideFlags
-    {
-        None = 0,
-        HideAndDontSave = 61
+        RequireReceiver = 0
     }
 
     public class Object
@@ -32,8 +24,6 @@ namespace UnityEngine
             get { return _name; }
             set { _name = value ?? ""; }
         }
-
-        public HideFlags hideFlags { get; set; }
 
         public int GetInstanceID()
         {
@@ -59,11 +49,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b)
         {
             return !(a == b);
-        }
-
-        public static implicit operator bool(Object o)
-        {
-            return !IsNull(o);
         }
 
         public override bool Equals(object other)
@@ -102,15 +87,6 @@ namespace UnityEngine
                 return;
             }
             Runtime.QueueDestroy(obj, t);
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsNull(obj))
-            {
-                return;
-            }
-            Runtime.DestroyNow(obj, true);
         }
 
         public static void DontDestroyOnLoad(Object target)
@@ -153,49 +129,14 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return new List<Object>(Runtime.FindObjects(type)).ToArray();
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Runtime.Instantiate(original, null, false, null, null);
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Runtime.Instantiate(original, parent, false, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Runtime.Instantiate(original, parent, worldPositionStays, null, null);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Runtime.Instantiate(original, null, false, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Runtime.Instantiate(original, parent, false, position, rotation);
-        }
-
-        public static Object Instantiate(Object original)
-        {
-            return Runtime.Instantiate(original, null, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Runtime.Instantiate(original, parent, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Runtime.Instantiate(original, null, false, position, rotation);
         }
     }
 
@@ -273,13 +214,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isStatic { get; set; }
-
-        public UnityEngine.SceneManagement.Scene scene
-        {
-            get { return Runtime.SceneOf(this); }
-        }
-
         public void SetActive(bool value)
         {
             if (_activeSelf == value)
@@ -334,12 +268,6 @@ namespace UnityEngine
             return null;
         }
 
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
@@ -363,16 +291,6 @@ namespace UnityEngine
             return (T)(object)Runtime.FindInChildren(this, typeof(T), includeInactive);
         }
 
-        public Component GetComponentInChildren(Type type, bool includeInactive = false)
-        {
-            return Runtime.FindInChildren(this, type, includeInactive);
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return GetComponentsInChildren<T>(false);
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             List<T> list = new List<T>();
@@ -383,42 +301,9 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T GetComponentInParent<T>()
-        {
-            Transform t = _transform;
-            while (t != null)
-            {
-                if (t._gameObject.activeInHierarchy)
-                {
-                    Component c = t._gameObject.GetComponent(typeof(T));
-                    if (c != null)
-                    {
-                        return (T)(object)c;
-                    }
-                }
-                t = t._parent;
-            }
-            return default(T);
-        }
-
-        public void SendMessage(string methodName)
-        {
-            Runtime.SendMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver);
-        }
-
         public void SendMessage(string methodName, object value)
         {
             Runtime.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            Runtime.SendMessage(this, methodName, value, true, options);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            Runtime.SendMessage(this, methodName, null, false, options);
         }
 
         public static GameObject Find(string name)
@@ -436,24 +321,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindWithTag(tag);
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in Runtime.LiveObjects())
-            {
-                if (go.activeInHierarchy && go.CompareTag(tag))
-                {
-                    list.Add(go);
-                }
-            }
-            return list.ToArray();
         }
     }
 
@@ -483,12 +350,6 @@ namespace UnityEngine
                     _gameObject.name = value;
                 }
             }
-        }
-
-        public string tag
-        {
-            get { return _gameObject.tag; }
-            set { _gameObject.tag = value; }
         }
 
         internal virtual bool EnabledSelf
@@ -522,16 +383,6 @@ namespace UnityEngine
             return _gameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return _gameObject.GetComponent(type);
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            return _gameObject.TryGetComponent(out component);
-        }
-
         public T[] GetComponents<T>()
         {
             return _gameObject.GetComponents<T>();
@@ -542,39 +393,9 @@ namespace UnityEngine
             return _gameObject.GetComponentInChildren<T>(false);
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            return _gameObject.GetComponentInChildren<T>(includeInactive);
-        }
-
         public T[] GetComponentsInChildren<T>()
         {
             return _gameObject.GetComponentsInChildren<T>(false);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            return _gameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            return _gameObject.GetComponentInParent<T>();
-        }
-
-        public void SendMessage(string methodName)
-        {
-            _gameObject.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            _gameObject.SendMessage(methodName, value);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            _gameObject.SendMessage(methodName, value, options);
         }
     }
 
@@ -611,8 +432,6 @@ namespace UnityEngine
     {
         [NonSerialized] internal bool _started;
 
-        public bool useGUILayout { get; set; }
-
         internal override void EngineAwake()
         {
             Runtime.Message(this, "Awake");
@@ -633,91 +452,14 @@ namespace UnityEngine
             Runtime.Message(this, "OnDestroy");
         }
 
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return Runtime.StartCoroutine(this, routine);
         }
 
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return StartCoroutine(methodName, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            MethodInfo m = Runtime.FindMethod(GetType(), methodName);
-            if (m == null)
-            {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
-            object[] args = m.GetParameters().Length == 1 ? new object[] { value } : null;
-            IEnumerator routine = m.Invoke(this, args) as IEnumerator;
-            if (routine == null)
-            {
-                return null;
-            }
-            Coroutine c = Runtime.StartCoroutine(this, routine);
-            if (c != null)
-            {
-                c._methodName = methodName;
-            }
-            return c;
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            Runtime.StopCoroutine(this, routine, null, null);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Runtime.StopCoroutine(this, null, routine, null);
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            Runtime.StopCoroutine(this, null, null, methodName);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Runtime.StopAllCoroutines(this);
-        }
-
         public void Invoke(string methodName, float time)
         {
             Runtime.Invoke(this, methodName, time, -1f);
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Runtime.Invoke(this, methodName, time, repeatRate);
-        }
-
-        public void CancelInvoke()
-        {
-            Runtime.CancelInvoke(this, null);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Runtime.CancelInvoke(this, methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return Runtime.IsInvoking(this, null);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Runtime.IsInvoking(this, methodName);
         }
     }
 }

@@ -9,82 +9,27 @@ namespace UnityEngine
     {
         None = 0,
         FreezePositionX = 1,
-        FreezePositionY = 2,
-        FreezePosition = 3,
-        FreezeRotation = 4,
-        FreezeAll = 7
-    }
-
-    public enum RigidbodyType2D
-    {
-        Dynamic = 0,
-        Kinematic = 1,
-        Static = 2
-    }
-
-    public enum ForceMode2D
-    {
-        Force = 0,
-        Impulse = 1
+        FreezePositionY = 2
     }
 
     public class Rigidbody2D : Component
     {
         private float _gravityScale = 1f;
         private Vector2 _velocity;
-        private float _angularVelocity;
         private RigidbodyConstraints2D _constraints;
-        private RigidbodyType2D _bodyType;
         private bool _simulated = true;
-        private float _mass = 1f;
 
         public float gravityScale { get { return _gravityScale; } set { _gravityScale = value; } }
-        public Vector2 velocity { get { return _velocity; } set { _velocity = value; } }
-        public float angularVelocity { get { return _angularVelocity; } set { _angularVelocity = value; } }
         public RigidbodyConstraints2D constraints { get { return _constraints; } set { _constraints = value; } }
-        public RigidbodyType2D bodyType { get { return _bodyType; } set { _bodyType = value; } }
         public bool simulated { get { return _simulated; } set { _simulated = value; } }
-        public float mass { get { return _mass; } set { _mass = value; } }
-
-        public bool isKinematic
-        {
-            get { return _bodyType == RigidbodyType2D.Kinematic; }
-            set { _bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
-        }
-
-        public Vector2 position
-        {
-            get { return transform.position; }
-            set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
-        }
-
-        public void MovePosition(Vector2 p)
-        {
-            position = p;
-        }
-
-        public void AddForce(Vector2 force)
-        {
-            AddForce(force, ForceMode2D.Force);
-        }
-
-        public void AddForce(Vector2 force, ForceMode2D mode)
-        {
-            if (_bodyType != RigidbodyType2D.Dynamic)
-            {
-                return;
-            }
-            float m = _mass > 0f ? _mass : 1f;
-            _velocity += mode == ForceMode2D.Impulse ? force / m : force / m * Time.deltaTime;
-        }
 
         internal void Step(float dt)
         {
-            if (!_simulated || _bodyType == RigidbodyType2D.Static)
+            if (!_simulated)
             {
                 return;
             }
-            if (_bodyType == RigidbodyType2D.Dynamic && _gravityScale != 0f)
+            if (_gravityScale != 0f)
             {
                 _velocity.y += Physics2D.gravity.y * _gravityScale * dt;
                 _velocity.x += Physics2D.gravity.x * _gravityScale * dt;
@@ -101,10 +46,6 @@ namespace UnityEngine
             {
                 Vector3 p = transform.position;
                 transform.position = new Vector3(p.x + _velocity.x * dt, p.y + _velocity.y * dt, p.z);
-            }
-            if (_angularVelocity != 0f && (_constraints & RigidbodyConstraints2D.FreezeRotation) == 0)
-            {
-                transform.Rotate(Vector3.forward, _angularVelocity * dt, Space.World);
             }
         }
     }
@@ -134,25 +75,6 @@ namespace UnityEngine
                 return null;
             }
         }
-
-        public Bounds bounds
-        {
-            get
-            {
-                Vector3 c = transform.TransformPoint(_offset);
-                return new Bounds(c, Vector3.zero);
-            }
-        }
-
-        public bool IsTouching(Collider2D other)
-        {
-            return Physics2D.Overlaps(this, other);
-        }
-
-        public bool OverlapPoint(Vector2 point)
-        {
-            return Physics2D.OverlapsPoint(this, point);
-        }
     }
 
     public class CircleCollider2D : Collider2D
@@ -179,8 +101,6 @@ namespace UnityEngine
     public class BoxCollider2D : Collider2D
     {
         private Vector2 _size = Vector2.one;
-
-        public Vector2 size { get { return _size; } set { _size = value; } }
 
         internal Vector2 WorldMin
         {
@@ -214,16 +134,6 @@ namespace UnityEngine
             set { _points = value == null ? new Vector2[0] : (Vector2[])value.Clone(); }
         }
 
-        public int pointCount
-        {
-            get { return _points.Length; }
-        }
-
-        public int edgeCount
-        {
-            get { return Math.Max(0, _points.Length - 1); }
-        }
-
         public float edgeRadius { get { return _edgeRadius; } set { _edgeRadius = value; } }
 
         internal Vector2[] WorldPoints
@@ -243,17 +153,9 @@ namespace UnityEngine
     public class Collision2D
     {
         internal Collider2D _collider;
-        internal Collider2D _otherCollider;
-        internal Vector2 _relativeVelocity;
 
-        public Collider2D collider { get { return _collider; } }
-        public Collider2D otherCollider { get { return _otherCollider; } }
-        public Rigidbody2D rigidbody { get { return _collider.attachedRigidbody; } }
-        public Rigidbody2D otherRigidbody { get { return _otherCollider.attachedRigidbody; } }
         public GameObject gameObject { get { return _collider.gameObject; } }
         public Transform transform { get { return _collider.transform; } }
-        public Vector2 relativeVelocity { get { return _relativeVelocity; } }
-        public bool enabled { get { return true; } }
     }
 
     public static class Physics2D
@@ -349,16 +251,10 @@ namespace UnityEngine
                 }
                 else
                 {
-                    Vector2 va = attached[a] != null ? attached[a].velocity : Vector2.zero;
-                    Vector2 vb = attached[b] != null ? attached[b].velocity : Vector2.zero;
                     Collision2D ca = new Collision2D();
                     ca._collider = b;
-                    ca._otherCollider = a;
-                    ca._relativeVelocity = vb - va;
                     Collision2D cb = new Collision2D();
                     cb._collider = a;
-                    cb._otherCollider = b;
-                    cb._relativeVelocity = va - vb;
                     Send(a, "OnCollisionEnter2D", ca);
                     Send(b, "OnCollisionEnter2D", cb);
                 }
@@ -430,22 +326,6 @@ namespace UnityEngine
             return false;
         }
 
-        internal static bool OverlapsPoint(Collider2D c, Vector2 p)
-        {
-            CircleCollider2D cc = c as CircleCollider2D;
-            if (cc != null)
-            {
-                return (cc.WorldCenter - p).sqrMagnitude <= cc.WorldRadius * cc.WorldRadius;
-            }
-            BoxCollider2D bc = c as BoxCollider2D;
-            if (bc != null)
-            {
-                Vector2 min = bc.WorldMin, max = bc.WorldMax;
-                return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y;
-            }
-            return false;
-        }
-
         private static bool CircleEdge(CircleCollider2D c, EdgeCollider2D e)
         {
             Vector2 center = c.WorldCenter;
@@ -487,19 +367,14 @@ namespace UnityEngine
     public class Collider : Component
     {
         private bool _enabled = true;
-        private bool _isTrigger;
 
         public bool enabled { get { return _enabled; } set { _enabled = value; } }
-        public bool isTrigger { get { return _isTrigger; } set { _isTrigger = value; } }
     }
 
     public class BoxCollider : Collider
     {
         private Vector3 _center = Vector3.zero;
         private Vector3 _size = Vector3.one;
-
-        public Vector3 center { get { return _center; } set { _center = value; } }
-        public Vector3 size { get { return _size; } set { _size = value; } }
 
         internal Bounds WorldBounds
         {
@@ -515,13 +390,8 @@ namespace UnityEngine
     public struct RaycastHit
     {
         internal Collider m_Collider;
-        internal Vector3 m_Point;
-        internal float m_Distance;
 
         public Collider collider { get { return m_Collider; } }
-        public Transform transform { get { return m_Collider == null ? null : m_Collider.transform; } }
-        public Vector3 point { get { return m_Point; } }
-        public float distance { get { return m_Distance; } }
     }
 
     public static class Physics
@@ -566,8 +436,6 @@ namespace UnityEngine
                 return false;
             }
             hitInfo.m_Collider = best;
-            hitInfo.m_Distance = distance;
-            hitInfo.m_Point = new Vector3(o.x, o.y, Math.Max(o.z, bestZ));
             return true;
         }
     }

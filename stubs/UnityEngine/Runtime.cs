@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -64,19 +63,6 @@ namespace UnityEngine
             {
                 SetSceneRecursive(child._gameObject, scene);
             }
-        }
-
-        internal static Scene SceneOf(GameObject go)
-        {
-            if (go._scene == SceneManager._active.handle)
-            {
-                return SceneManager._active;
-            }
-            if (go._scene == KeptScene)
-            {
-                return new Scene(-1, "DontDestroyOnLoad", KeptScene);
-            }
-            return new Scene(-1, "", go._scene);
         }
 
         internal static IEnumerable<Object> FindObjects(Type type)
@@ -613,7 +599,6 @@ namespace UnityEngine
             }
             Coroutine c = new Coroutine();
             c._owner = owner;
-            c._routine = routine;
             c._stack.Push(routine);
             _coroutines.Add(c);
             Step(c);
@@ -774,24 +759,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void StopCoroutine(MonoBehaviour owner, Coroutine routine, IEnumerator enumerator, string methodName)
-        {
-            foreach (Coroutine c in _coroutines.ToArray())
-            {
-                if (!ReferenceEquals(c._owner, owner))
-                {
-                    continue;
-                }
-                if ((routine != null && ReferenceEquals(c, routine))
-                    || (enumerator != null && ReferenceEquals(c._routine, enumerator))
-                    || (methodName != null && c._methodName == methodName))
-                {
-                    c._done = true;
-                    _coroutines.Remove(c);
-                }
-            }
-        }
-
         internal static void StopAllCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine c in _coroutines.ToArray())
@@ -829,18 +796,6 @@ namespace UnityEngine
                     _invokes.Remove(e);
                 }
             }
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string name)
-        {
-            foreach (InvokeEntry e in _invokes)
-            {
-                if (!e.Cancelled && ReferenceEquals(e.Owner, owner) && (name == null || e.Name == name))
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         internal static void RunInvokes()

@@ -7,48 +7,22 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single = 0,
-        Additive = 1
+        Single = 0
     }
 
     public struct Scene : IEquatable<Scene>
     {
         private readonly int _buildIndex;
-        private readonly string _name;
         private readonly int _handle;
 
         internal Scene(int buildIndex, string name, int handle)
         {
             _buildIndex = buildIndex;
-            _name = name ?? "";
             _handle = handle;
         }
 
         public int buildIndex { get { return _buildIndex; } }
-        public string name { get { return _name; } }
-        public int handle { get { return _handle; } }
-        public bool isLoaded { get { return _handle == SceneManager._active.handle || _handle == Runtime.KeptScene; } }
 
-        public bool IsValid()
-        {
-            return _handle != 0 || _buildIndex >= 0;
-        }
-
-        public GameObject[] GetRootGameObjects()
-        {
-            List<GameObject> roots = new List<GameObject>();
-            foreach (GameObject go in Runtime.LiveObjects())
-            {
-                if (go._scene == _handle && go.transform.parent == null)
-                {
-                    roots.Add(go);
-                }
-            }
-            return roots.ToArray();
-        }
-
-        public static bool operator ==(Scene a, Scene b) { return a._handle == b._handle; }
-        public static bool operator !=(Scene a, Scene b) { return a._handle != b._handle; }
         public bool Equals(Scene other) { return _handle == other._handle; }
         public override bool Equals(object other) { return other is Scene && Equals((Scene)other); }
         public override int GetHashCode() { return _handle; }
@@ -63,24 +37,6 @@ namespace UnityEngine.SceneManagement
         private static readonly Dictionary<int, string> _names = new Dictionary<int, string>();
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-
-        public static int sceneCount
-        {
-            get { return 1; }
-        }
-
-        public static int sceneCountInBuildSettings
-        {
-            get
-            {
-                int max = -1;
-                foreach (int i in _builders.Keys)
-                {
-                    max = Math.Max(max, i);
-                }
-                return max + 1;
-            }
-        }
 
         public static Scene GetActiveScene()
         {
@@ -169,7 +125,6 @@ namespace UnityEngine.SceneManagement
             _nextHandle++;
             _active = new Scene(index, name, _nextHandle);
             Runtime.ActiveSceneHandle = _nextHandle;
-            Time._levelLoadTime = Time._time;
             Runtime.Building = true;
             try
             {
