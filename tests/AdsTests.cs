@@ -114,6 +114,25 @@ public class AdsTests : GameTest
     }
 
     [Fact]
+    public void WithoutInternetNoVideoIsOfferedThoughOneIsReady()
+    {
+        Host.InternetReachability = NetworkReachability.NotReachable;
+        StartRound();
+        TakeStar();
+        Die();
+        Host.Seconds(16f);
+        Assert.True(FBRewardVideo.Instance.IsReady());
+        Over("_claimButton").onClick.Invoke();
+        Assert.False(Over("_claimx4ButtonByVideo").interactable);
+        Assert.False(Over("_getItemButtonByVideo").interactable);
+
+        Over("_replayButton").onClick.Invoke();
+        Loaded();
+        Die();
+        Assert.False(Over("_continueButton").transform.parent.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void ClaimX4AndGetItemVideosGrantTheirRewards()
     {
         StartRound();
