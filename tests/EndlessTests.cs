@@ -142,6 +142,22 @@ public class EndlessTests : GameTest
         Assert.True(prefs.GetTypeMissionComplete(0, 4));
     }
 
+    [Fact]
+    public void StarTakenWhileSlowingCountsForTheSlowStarGoal()
+    {
+        StartEndless();
+        Replace(0, 4, (EndlessAct.CollectStarWithSlowItem, 1));
+
+        Press("_slowButton");
+        Assert.False(PlayerPrefsManager.Instance.GetTypeMissionComplete(0, 4));
+        var a = PlayerConfig.Instance.SpriteA.transform.position;
+        var b = PlayerConfig.Instance.SpriteB.transform.position;
+        Object.Instantiate(Scenes.Pickup("Star", typeof(Star), typeof(DestroyStar)), (a + b) / 2f, Quaternion.identity);
+        Host.Frame();
+
+        Assert.True(PlayerPrefsManager.Instance.GetTypeMissionComplete(0, 4));
+    }
+
     private static void Replace(int type, int index, params (EndlessAct Act, int Amount)[] goals)
     {
         var missions = new List<EndlessMission>();
