@@ -54,6 +54,23 @@ public class EndlessTests : GameTest
     }
 
     [Fact]
+    public void EnteringAgain_WithAClaimedScoreGoalAndASavedTotalAboveIt_KeepsTheTotalAndTheClaim()
+    {
+        StartEndless();
+        var prefs = PlayerPrefsManager.Instance;
+        prefs.SetMissionComplete(0, 0, 0);
+        prefs.SetTypeMissionComplete(0, 0);
+        prefs.SetAwardMission(0, 0);
+        prefs.AddScoreToSaveForEndless(100);
+        Host.LoadScene(2);
+        Host.Frame(2);
+
+        Assert.Equal(100, PlayerPrefsManager.Instance.GetScoreToSaveForEndless);
+        Assert.True(PlayerPrefsManager.Instance.GetAwardMission(0, 0));
+        Assert.Equal(MissionStatus.Awarded, Group(MissionController.Instance, "_easyGroup")[0].Status);
+    }
+
+    [Fact]
     public void EndlessGameOver_ShowsTheScore_AndTheHighScoreFromTheRoundBefore()
     {
         StartEndless();

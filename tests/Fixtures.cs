@@ -26,12 +26,12 @@ public static class Fixtures
     }
 
     /// <summary>
-    /// The endless round with its mission screen: five mission buttons in each of the easy, medium and
-    /// hard groups.
+    /// The endless scene: its mission screen (five mission buttons in each of the easy, medium and hard
+    /// groups), then the round, in the scene's order, so the mission screen starts first.
     /// </summary>
     public static void Endless()
     {
-        Round(SceneType.EndlessMode);
+        Scenes.ManagersOnce();
         new GameObject("EndlessMissionManager").AddComponent<EndlessMissionManager>();
         var controller = new GameObject("MissionController").AddComponent<MissionController>();
         for (int type = 0; type < 3; type++)
@@ -44,6 +44,7 @@ public static class Fixtures
             Host.Set(controller, new[] { "_easyGroup", "_mediumGroup", "_hardGroup" }[type], group);
         }
         Host.Fill(controller);
+        Scenes.Round(SceneType.EndlessMode);
     }
 
     /// <summary>
