@@ -129,6 +129,8 @@ public class PauseManager : MonoBehaviour
 
         AudioManager.Instance.MenuChangeScene = 0;
 
+        Time.timeScale = 1;
+
         // Loads whatever scene is at build index 0.
         SceneManager.LoadScene(0);
     }

@@ -239,7 +239,7 @@ public class ItemsTests : GameTest
     }
 
     [Fact]
-    public void HomeFromPauseLoadsTheHomeSceneWithMenuMusic()
+    public void HomeFromPauseLoadsTheHomeSceneWithMenuMusic_AndTimeRunsAgain()
     {
         LoadRound();
         Host.Frame();
@@ -254,5 +254,6 @@ public class ItemsTests : GameTest
         Assert.Equal(AudioManager.Instance.BackgroundMenu, music.clip);
         Assert.True(music.isPlaying);
         Assert.True(Tracked("Button_back_home_in_pause_press"));
+        Assert.Equal(1f, Time.timeScale);
     }
 }
