@@ -6,6 +6,15 @@ public class ShopManager : MonoBehaviour
     [SerializeField]
     private Text _currentStar;
 
+    [SerializeField]
+    private Button _buy400Stars;
+
+    [SerializeField]
+    private Button _buy800Stars;
+
+    [SerializeField]
+    private Button _buy1800Stars;
+
     private static ShopManager _instance;
     public static ShopManager Instance
     {
@@ -18,6 +27,13 @@ public class ShopManager : MonoBehaviour
 
             return _instance;
         }
+    }
+
+    private void Awake()
+    {
+        _buy400Stars.onClick.AddListener(() => Purchaser.Instance.IapManager.Purchase(Purchaser.IAP_STAR_400));
+        _buy800Stars.onClick.AddListener(() => Purchaser.Instance.IapManager.Purchase(Purchaser.IAP_STAR_800));
+        _buy1800Stars.onClick.AddListener(() => Purchaser.Instance.IapManager.Purchase(Purchaser.IAP_STAR_1800));
     }
 
     private void Start()

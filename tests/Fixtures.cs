@@ -97,7 +97,8 @@ public static class Fixtures
     }
 
     /// <summary>
-    /// The shop with its tabs and the character swipe menu: two items, the first at the menu's centre.
+    /// The shop with its tabs, its three star-pack buttons (given by Host.Fill) and the character swipe menu:
+    /// two items, the first at the menu's centre.
     /// </summary>
     public static void Shop()
     {

@@ -48,22 +48,24 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void StarPackAddsItsStarsOnlyWhenPaidAndUpdatesTheShopText()
+    public void StarPackButtonAddsItsStarsOnlyWhenPaidAndUpdatesTheShopText()
     {
         var shop = Load<ShopManager>(4);
         var stars = Field<Text>(shop, "_currentStar");
+        var buy800 = Field<Button>(shop, "_buy800Stars");
         Assert.Equal("500", stars.text);
 
-        Purchaser.Instance.IapManager.Purchase(Purchaser.IAP_STAR_400);
+        buy800.onClick.Invoke();
+        Assert.Equal(new[] { Purchaser.IAP_STAR_800 }, FakeStore.PurchaseRequests);
         Assert.Equal(500, PlayerPrefsManager.Instance.GetStarData);
         Assert.Equal("500", stars.text);
 
         FakeStore.PayNextPurchases = true;
-        Purchaser.Instance.IapManager.Purchase(Purchaser.IAP_STAR_400);
+        buy800.onClick.Invoke();
 
-        Assert.Equal(900, PlayerPrefsManager.Instance.GetStarData);
-        Assert.Equal("900", stars.text);
-        Assert.Single(Analytics.Events, e => e.Name == "Button_buy_400_stars_success");
+        Assert.Equal(1300, PlayerPrefsManager.Instance.GetStarData);
+        Assert.Equal("1300", stars.text);
+        Assert.Single(Analytics.Events, e => e.Name == "Button_buy_800_stars_success");
     }
 
     [Fact]
