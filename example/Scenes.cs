@@ -38,7 +38,7 @@ public static class Scenes
         Child<InterstitialAdsUnity>(root.transform, "InterstitialAdsUnity").TestMode = true;
         Child<FBRewardVideo>(root.transform, "FBRewardVideo").Testing = true;
         Child<FBInterstitial>(root.transform, "FBInterstitial").Testing = true;
-        Child<ApplovinListener>(root.transform, "ApplovinListener");
+        Child<ApplovinListener>(root.transform, "ApplovinListener").TestMode = true;
         Child<AdmobManager>(root.transform, "AdmobManager").TestMode = true;
         return root;
     }

@@ -7,11 +7,12 @@ using UnityEngine;
 public class ApplovinListener : MonoBehaviour
 {
     private const string SDK_KEY = "YOUR_APPLOVIN_SDK_KEY";
+    public bool TestMode;
     private bool _isPreloadingRewardedVideo;
     private static ApplovinListener _instance;
     /// <summary>
     /// Set once REWARDAPPROVED has been handled, so a later REWARDAPPROVEDINFO does not grant the
-    /// reward a second time.
+    /// reward a second time. Cleared when the next rewarded video is shown.
     /// </summary>
     private bool _reward;
 
@@ -36,7 +37,7 @@ public class ApplovinListener : MonoBehaviour
         AppLovin.InitializeSdk();
 
         // AppLovin can optionally serve sample test ads. Default for this flag is false
-        AppLovin.SetTestAdsEnabled("true");
+        AppLovin.SetTestAdsEnabled(TestMode ? "true" : "false");
         // Events are sent to the GameObject with this name. Renaming the object after Start, or
         // renaming onAppLovinEventReceived, stops reward and close events from arriving.
         AppLovin.SetUnityAdListener(name);
@@ -119,6 +120,7 @@ public class ApplovinListener : MonoBehaviour
         if (AppLovin.IsIncentInterstitialReady())
         {
             _isPreloadingRewardedVideo = false;
+            _reward = false;
             AppLovin.ShowRewardedInterstitial();
             AppsFlyerManager.Instance.TrackVideoRewardAppLovinViewed();
             return true;
@@ -144,7 +146,7 @@ public class ApplovinListener : MonoBehaviour
     private void onAppLovinEventReceived(string ev)
     {
         // Either approval event can grant the reward. After REWARDAPPROVED has set _reward,
-        // REWARDAPPROVEDINFO no longer grants.
+        // REWARDAPPROVEDINFO no longer grants for the same video.
         if (ev.Equals("REWARDAPPROVED"))
         {
             AppsFlyerManager.Instance.TrackVideoRewardAppLovinFinished();

@@ -40,13 +40,18 @@ public class FBRewardVideo : MonoBehaviour
             Currency = "REWARD_ID",
         };
         rewardedVideoAd = new RewardedVideoAd(videoId, rewardData);
+        var ad = rewardedVideoAd;
         rewardedVideoAd.Register(gameObject);
 
         // All callbacks are assigned before LoadAd, so the load event cannot fire before its
         // handler exists.
+        // Only the ad held now makes the video ready, not an earlier one that loads late.
         rewardedVideoAd.RewardedVideoAdDidLoad = delegate ()
         {
-            isLoaded = true;
+            if (ad == rewardedVideoAd)
+            {
+                isLoaded = true;
+            }
         };
 
         rewardedVideoAd.RewardedVideoAdDidFailWithError = delegate (string error)
@@ -62,11 +67,12 @@ public class FBRewardVideo : MonoBehaviour
         {
         };
 
-        // The ad object is disposed on close. Showing again needs a fresh LoadRewardedVideo.
+        // The closed ad object is disposed, not the one a reload may have put in its place.
+        // Showing it again needs a fresh LoadRewardedVideo.
         rewardedVideoAd.RewardedVideoAdDidClose = delegate ()
         {
             didClose = true;
-            rewardedVideoAd?.Dispose();
+            ad.Dispose();
         };
 
         rewardedVideoAd.RewardedVideoAdDidSucceed = delegate ()

@@ -486,6 +486,7 @@
                if (act == EndlessAct.Score)
                {
                  PlayerPrefsManager.Instance.ResetScoreToSaveForEndless();
+                 value = 0;
                }
                 PlayerPrefsManager.Instance.SetMissionComplete(i,j,k);
                 if (IsTypeMissionEndlessComplete(i,j))
@@ -716,8 +717,8 @@
   /// <summary>
   /// Decides whether every mission in group (i, j) is done. UseSupportItem entries are judged from
   /// the live use counters first. One with Amount 0 returns false as soon as any item has been
-  /// used. One with Amount 1 or more returns true once the counters reach it, without checking the
-  /// Complete flags of the other missions in the group.
+  /// used. One with Amount 1 or more is then judged, like the other missions of the group, by its
+  /// Complete flag.
   /// </summary>
   private bool IsTypeMissionEndlessComplete(int i,int j)
   {
@@ -740,7 +741,7 @@
       {
        if (_endlessRestrictUse>=1||_endlessStretchUse>=1||_endlessSlowUse>=1||_endlessPowerUse>=1)
        {
-        return true;
+        continue;
        }
        continue;
       }
@@ -752,7 +753,7 @@
         _totalItem = _endlessRestrictUse + _endlessStretchUse + _endlessSlowUse + _endlessPowerUse;
         if (_totalItem>=mission.Amount)
         {
-          return true;
+          continue;
         }
       }
      }

@@ -77,6 +77,7 @@ public class ItemsManager : MonoBehaviour
     private bool _isRestoreStretch;
     private bool _isStretching;
     private bool _isSlowing;
+    private bool _isLocked;
 
     private static ItemsManager _instance;
 
@@ -479,6 +480,7 @@ public class ItemsManager : MonoBehaviour
         
         PlayerRotator.Instance.IsPressStretchButton = false;
        
+        if (_isLocked) yield break;
         ActiveButtonRestrict();
         ActiveButtonStretch();
     }
@@ -503,6 +505,7 @@ public class ItemsManager : MonoBehaviour
         
         PlayerRotator.Instance.IsPressStretchButton = false;
         
+        if (_isLocked) yield break;
         ActiveButtonRestrict();
         ActiveButtonStretch();
     }
@@ -567,6 +570,7 @@ public class ItemsManager : MonoBehaviour
 
     private void SetColorForPowerButton()
     {
+        if (_isLocked) return;
         PowerColor(PlayerPrefsManager.Instance.CanPower());
         _powerButton.enabled = true;
         ShowOrHidePrice(PowerValue,PlayerPrefsManager.Instance.PowerCount,_powerButton);
@@ -622,6 +626,7 @@ public class ItemsManager : MonoBehaviour
         _isSlowing = false;
         // Time scale is reset to 1, not to the value it had before slow motion started.
         Time.timeScale = 1;
+        if (_isLocked) return;
         SlowColor(PlayerPrefsManager.Instance.CanSlow());
         _slowButton.enabled = true;
     }
@@ -705,10 +710,12 @@ public class ItemsManager : MonoBehaviour
 
     /// <summary>
     /// Called when the round ends. In endless mode the mission button is hidden by
-    /// MissionController, and otherwise it is just disabled.
+    /// MissionController, and otherwise it is just disabled. Item effects still running then end
+    /// without unlocking their buttons.
     /// </summary>
     public void LockAllButtonWhenOver()
     {
+        _isLocked = true;
         if (GamePlayManager.Instance.TypeOfScene == SceneType.EndlessMode)
         {
             MissionController.Instance.HideButtonMissionWhenOver();

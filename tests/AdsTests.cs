@@ -330,6 +330,40 @@ public class AdsTests : GameTest
     }
 
     [Fact]
+    public void AFanVideoWatchedToTheEndLeavesTheNextOneReadyToPay()
+    {
+        Host.LoadScene(0);
+        Host.Seconds(18.1f);
+        // What the FAN SDK calls, in its order, once the ad the game holds has been watched.
+        var watched = Field<AudienceNetwork.RewardedVideoAd>(FBRewardVideo.Instance, "rewardedVideoAd");
+        watched.RewardedVideoAdDidSucceed();
+        watched.RewardedVideoAdDidClose();
+        AdsMediation.Instance.VideoMediation();
+        Assert.Equal(2, Analytics.Events.Count(e => e.Name == "Facebook_videoreward_completed"));
+    }
+
+    [Fact]
+    public void AppLovinOutOfTestModeAsksForNoTestAds()
+    {
+        Host.LoadScene(0);
+        AdsMediation.Instance.AdsType = AdsType.OnlyApplovin;
+        ApplovinListener.Instance.TestMode = false;
+        Host.Seconds(18.1f);
+        Assert.False(InterstitialLoaded(AdsType.OnlyApplovin) || VideoLoaded(AdsType.OnlyApplovin));
+    }
+
+    [Fact]
+    public void AppLovinVideoAfterOneApprovedByThePrimaryEventStillPays()
+    {
+        Host.LoadScene(0);
+        AdsMediation.Instance.AdsType = AdsType.OnlyApplovin;
+        Host.Seconds(18.1f);
+        ApplovinListener.Instance.gameObject.SendMessage("onAppLovinEventReceived", "REWARDAPPROVED");
+        AdsMediation.Instance.VideoMediation();
+        Assert.Equal(2, Analytics.Events.Count(e => e.Name == "Applovin_videoreward_completed"));
+    }
+
+    [Fact]
     public void RemovedAdsDropTheInterstitialPreloadButNotTheVideo()
     {
         Host.LoadScene(0);

@@ -54,6 +54,22 @@ public class EndlessTests : GameTest
     }
 
     [Fact]
+    public void TwoScoreGoalsReachedByTheSameTotal_TheSecondCountsFromZeroAfterTheFirst()
+    {
+        StartEndless();
+        Replace(0, 1, (EndlessAct.Score, 10));
+        Replace(0, 2, (EndlessAct.Score, 10));
+        var prefs = PlayerPrefsManager.Instance;
+
+        CollectDots(1);
+        Assert.True(prefs.GetTypeMissionComplete(0, 1));
+        Assert.False(prefs.GetTypeMissionComplete(0, 2));
+        Assert.Equal(0, prefs.GetScoreToSaveForEndless);
+        CollectDots(1);
+        Assert.True(prefs.GetTypeMissionComplete(0, 2));
+    }
+
+    [Fact]
     public void EnteringAgain_WithAClaimedScoreGoalAndASavedTotalAboveIt_KeepsTheTotalAndTheClaim()
     {
         StartEndless();
@@ -128,10 +144,13 @@ public class EndlessTests : GameTest
         Replace(0, 1, (EndlessAct.UseSupportItem, 1));
         Replace(0, 2, (EndlessAct.UseSupportItem, 0));
         Replace(0, 3, (EndlessAct.UseSupportItem, 3));
+        Replace(0, 4, (EndlessAct.UseSupportItem, 1), (EndlessAct.Star, 5));
         var prefs = PlayerPrefsManager.Instance;
 
         Press("_slowButton");
         Assert.True(prefs.GetTypeMissionComplete(0, 1));
+        Assert.True(prefs.GetMissionComplete(0, 4, 0));
+        Assert.False(prefs.GetTypeMissionComplete(0, 4));
         Assert.True(prefs.GetMissionComplete(0, 2, 0));
         Assert.False(prefs.GetTypeMissionComplete(0, 2));
         Assert.False(prefs.GetTypeMissionComplete(0, 3));

@@ -116,6 +116,26 @@ public class ItemsTests : GameTest
     }
 
     [Fact]
+    public void ItemButtonsStayLockedWhenAnEffectEndsAfterTheRoundIsOver()
+    {
+        LoadRound();
+        Host.Frame();
+        ItemButton("_stretchButton").onClick.Invoke();
+        ItemButton("_slowButton").onClick.Invoke();
+        var a = PlayerConfig.Instance.SpriteA.transform.position;
+        var b = PlayerConfig.Instance.SpriteB.transform.position;
+        Object.Instantiate(Scenes.Pickup("Enemy", typeof(EnemyCoinDestroy)), a + (a - b).normalized * 0.4f, Quaternion.identity);
+        Host.Frame();
+        Assert.Equal(RotatorState.Over, PlayerConfig.Instance.RotatorState);
+
+        Host.Seconds(6f);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(ItemButton("_stretchButton").enabled);
+        Assert.False(ItemButton("_restrictButton").enabled);
+        Assert.False(ItemButton("_slowButton").enabled);
+    }
+
+    [Fact]
     public void ItemsWithNoneLeftAreBoughtForStars()
     {
         LoadRound();
