@@ -5,6 +5,7 @@ using UnityEngine;
 public class CameraShake : MonoBehaviour
 {
     private static CameraShake _instance;
+    private Vector3 _originalPos;
 
     /// <summary>
     /// Looked up lazily on first use. Returns null if no CameraShake is in the scene.
@@ -24,6 +25,7 @@ public class CameraShake : MonoBehaviour
 
     private void Start()
     {
+        _originalPos = transform.localPosition;
     }
 
     private void Update()
@@ -45,11 +47,12 @@ public class CameraShake : MonoBehaviour
 
     /// <summary>
     /// Each frame sets x and y to a random value within ±magnitude, replacing the start position
-    /// instead of adding to it; only z is kept. Duration is in scaled seconds.
+    /// instead of adding to it; only z is kept. Duration is in scaled seconds. The position taken
+    /// at Start is restored, so a shake begun during another does not keep a jittered one.
     /// </summary>
     IEnumerator Shake(float duration, float magnitude)
     {
-        var originalPos = transform.localPosition;
+        var originalPos = _originalPos;
         var elapsed = 0f;
         while (elapsed < duration)
         {

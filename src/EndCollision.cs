@@ -195,9 +195,7 @@ public class EndCollision : MonoBehaviour
                     PlayerManager.Instance.IncrementScore(30);
                     PlayerManager.Instance.IncrementSkull(1);
                     GamePlayUIManager.Instance.Point3D.SetPositionAndValue(col.transform, 30);
-                    // The skull pickup plays the star sound on this path, while the connector
-                    // plays the skull sound.
-                    AudioManager.Instance.PlayStarPickSound();
+                    AudioManager.Instance.PlaySkullPickSound();
                     des.DestroySkullObject();
                 }
             }

@@ -89,13 +89,14 @@ public class IceCube : MonoBehaviour
 
     /// <summary>
     /// Unlike Skull and Star, this timer has no pause or game-over check. It advances on every
-    /// frame the object is active.
+    /// frame the object is active, until the lifetime runs out once.
     /// </summary>
     void ProcessDestroy(float aliveTime)
     {
         _timer += Time.deltaTime;
         if (_timer > aliveTime)
         {
+            enabled = false;
             Destroy(_circleCol);
             StartCoroutine(DestroyCrt());
         }

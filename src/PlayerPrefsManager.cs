@@ -609,9 +609,8 @@ public class PlayerPrefsManager : MonoBehaviour
 
 	void SetRestrictCount(int value)
 	{
-		// Unlike SetStretchCount, this does not call Save. The restrict, power and slow stocks
-		// persist only on a later Save or on quit.
 		PlayerPrefs.SetInt(_restrictKey, value);
+		PlayerPrefs.Save();
 	}
 
 	public int RestrictCount
@@ -649,6 +648,7 @@ public class PlayerPrefsManager : MonoBehaviour
 	 public void SetPowerCount(int value)
 	{
 		PlayerPrefs.SetInt(_powerKey, value);
+		PlayerPrefs.Save();
 	}
 
 	public int PowerCount
@@ -708,6 +708,7 @@ public class PlayerPrefsManager : MonoBehaviour
 	public void SetSlowCount(int value)
 	{
 		PlayerPrefs.SetInt(_slowKey, value);
+		PlayerPrefs.Save();
 	}
 
 	public int SlowCount

@@ -536,7 +536,8 @@ public class ShowGameOver : MonoBehaviour
 
     /// <summary>
     /// Ticks once per second from _timer. The clamp handles fractional timers, e.g. 2.5 → 1.5 → 0.5
-    /// → 0. This shares _timeCache with CountDownOverCo.
+    /// → 0. CountDownOverCo keeps its own count, so a game over during this countdown leaves it
+    /// alone.
     /// </summary>
     IEnumerator CountDownCo(Text counText)
     {
@@ -568,20 +569,20 @@ public class ShowGameOver : MonoBehaviour
             counText.gameObject.SetActive(true);
         }
 
-        _timeCache = _timer;
+        var timeCache = _timer;
         if (counText != null)
         {
-            counText.text = _timeCache.ToString(NumberFormatInfo.InvariantInfo);
-            while (_timeCache > 0)
+            counText.text = timeCache.ToString(NumberFormatInfo.InvariantInfo);
+            while (timeCache > 0)
             {
                 yield return new WaitForSeconds(1);
-                _timeCache--;
-                if (_timeCache < 0)
+                timeCache--;
+                if (timeCache < 0)
                 {
-                    _timeCache = 0;
+                    timeCache = 0;
                 }
 
-                counText.text = _timeCache.ToString(NumberFormatInfo.InvariantInfo);
+                counText.text = timeCache.ToString(NumberFormatInfo.InvariantInfo);
             }
             yield return new WaitForSeconds(1);
             counText.gameObject.SetActive(false);
