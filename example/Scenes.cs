@@ -262,7 +262,7 @@ public static class Scenes
         Host.Set(iceCube, "_spriteRenderer", ice.GetComponent<SpriteRenderer>());
         Host.Set(iceCube, "_iceSecond", new Sprite("ice cracked"));
         Host.Set(iceCube, "_starPrefab", Pickup("Star", typeof(Star), typeof(DestroyStar)));
-        var box = Spawner<SwoodBoxSpawner>("Wood", 15f);
+        var box = Spawner<WoodenBoxSpawner>("Wood", 15f);
         var hidden = new GameObject("Skull");
         hidden.tag = "Skull";
         hidden.transform.SetParent(box.transform, false);

@@ -221,7 +221,7 @@ public class ConnectorCollision : MonoBehaviour
 
         if (col.gameObject.CompareTag("Wood"))
         {
-            PlayerCollisionUtils.PlayerHitSwoodenTrigger(col);
+            PlayerCollisionUtils.PlayerHitWoodenBoxTrigger(col);
         }
     }
 

@@ -238,7 +238,7 @@ public class EndCollision : MonoBehaviour
 
         if (col.gameObject.CompareTag("Wood"))
         {
-            PlayerCollisionUtils.PlayerHitSwoodenCollision(col);
+            PlayerCollisionUtils.PlayerHitWoodenBoxCollision(col);
         }
     }
 

@@ -245,7 +245,7 @@
         AppsFlyerManager.Instance.LogGameOverForStoriesMode();
       }
     IceSpawner.Instance.Spawning = false;
-    SwoodBoxSpawner.Instance.Spawning = false;
+    WoodenBoxSpawner.Instance.Spawning = false;
     PlayerPrefsManager.Instance.SetStretchingGetStar(StretchingGetStar);
     PlayerPrefsManager.Instance.SetRestrictGetStar(RestrictingGetStar);
     PlayerPrefsManager.Instance.SetSlowGetStar(SlowGetStar);
@@ -288,9 +288,9 @@
     StarSpawner.Instance.FallAll();
    if (TreasureSpawner.Instance != null)
     TreasureSpawner.Instance.FallAll();
-   if (SwoodBoxSpawner.Instance != null)
+   if (WoodenBoxSpawner.Instance != null)
    {
-    SwoodBoxSpawner.Instance.FallAll();
+    WoodenBoxSpawner.Instance.FallAll();
    }
    GamePlayUIManager.Instance.GameOver(2f);
   }
@@ -367,12 +367,12 @@
   /// <summary>
   /// Like IncrementIceCube, this counts only in story mode.
   /// </summary>
-  public void IncrementSwooden(int value)
+  public void IncrementWoodenBox(int value)
   {
    if (TypeOfScene == SceneType.StoriesMode)
     {
      Wooden += value;
-     CheckSwoodenComplete(Wooden);
+     CheckWoodenBoxComplete(Wooden);
      CheckAllMissionComplete();
     }
   }
@@ -857,7 +857,7 @@
     }
    }
 
-  private void CheckSwoodenComplete(int value)
+  private void CheckWoodenBoxComplete(int value)
   {
     int i = StageManager.Instance.StageIndex;
     List<Mission> missions = StageManager.Instance.StageRequirements[i].Missions;

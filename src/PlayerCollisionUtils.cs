@@ -17,12 +17,12 @@ public static class PlayerCollisionUtils
         HitIce(col.gameObject);
     }
 
-    public static void PlayerHitSwoodenTrigger(Collider2D col)
+    public static void PlayerHitWoodenBoxTrigger(Collider2D col)
     {
         BreakWoodenBox(col.gameObject);
     }
 
-    public static void PlayerHitSwoodenCollision(Collision2D col)
+    public static void PlayerHitWoodenBoxCollision(Collision2D col)
     {
         BreakWoodenBox(col.gameObject);
     }
@@ -85,7 +85,7 @@ public static class PlayerCollisionUtils
             }
         }
 
-        GamePlayManager.Instance.IncrementSwooden(1);
+        GamePlayManager.Instance.IncrementWoodenBox(1);
         box.SetActive(false);
         Object.Destroy(box);
     }

@@ -27,7 +27,7 @@ public class PlayerPrefsManager : MonoBehaviour
 	string keyRestrictGetDot = "RestrictGetDot";
 	string keyPowerGetDot = "PowerGetDot";
 	const string KeyIceCube = "skeyIcecube";
-	readonly string keySwooden = "swoodenkey";
+	readonly string keyWoodenBox = "swoodenkey";
 	readonly string findSkullDontbreak = "findskull";
 	readonly string restrictCollectWood = "restrictCollectWood";
 	readonly string powerCollectWood = "powerCollectWood";
@@ -311,7 +311,7 @@ public class PlayerPrefsManager : MonoBehaviour
 
 	public void SetWoodenBox(int value)
 	{
-		PlayerPrefs.SetInt(keySwooden, value);
+		PlayerPrefs.SetInt(keyWoodenBox, value);
 		PlayerPrefs.Save();
 	}
 
@@ -319,7 +319,7 @@ public class PlayerPrefsManager : MonoBehaviour
 	{
 		get
 		{
-			return PlayerPrefs.GetInt(keySwooden, 0);
+			return PlayerPrefs.GetInt(keyWoodenBox, 0);
 		}
 	}
 
