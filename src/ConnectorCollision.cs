@@ -210,7 +210,7 @@ public class ConnectorCollision : MonoBehaviour
             if (des != null)
             {
                 AudioManager.Instance.PlayStarPickSound();
-                des.DestroySkullObject();
+                des.DestroyTreasureObject();
             }
         }
 

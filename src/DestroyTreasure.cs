@@ -11,7 +11,7 @@ public class DestroyTreasure : MonoBehaviour
         _circleCol = GetComponent<CircleCollider2D>();
     }
 
-    public void DestroySkullObject()
+    public void DestroyTreasureObject()
     {
         // The collider is removed before shrinking so it can't be hit again.
         Destroy(_circleCol);

@@ -227,7 +227,7 @@ public class EndCollision : MonoBehaviour
             if (des != null)
             {
                 AudioManager.Instance.PlayStarPickSound();
-                des.DestroySkullObject();
+                des.DestroyTreasureObject();
             }
         }
 

@@ -81,19 +81,19 @@ public class MissionController : MonoBehaviour
         // one pass.
         _endlessMissionList = new List<EndlessMissionElement>();
 
-        foreach (EndlessMissionElement i in _easyGroup)
+        foreach (EndlessMissionElement element in _easyGroup)
         {
-            _endlessMissionList.Add(i);
+            _endlessMissionList.Add(element);
         }
 
-        foreach (EndlessMissionElement i in _mediumGroup)
+        foreach (EndlessMissionElement element in _mediumGroup)
         {
-            _endlessMissionList.Add(i);
+            _endlessMissionList.Add(element);
         }
 
-        foreach (EndlessMissionElement i in _hardGroup)
+        foreach (EndlessMissionElement element in _hardGroup)
         {
-            _endlessMissionList.Add(i);
+            _endlessMissionList.Add(element);
         }
 
         DeactiveStick();
@@ -233,9 +233,9 @@ public class MissionController : MonoBehaviour
 
     private void MissionShow(int number)
     {
-        foreach (GameObject i in MissionImages)
+        foreach (GameObject image in MissionImages)
         {
-            i.gameObject.SetActive(false);
+            image.gameObject.SetActive(false);
         }
 
         // number must not exceed MissionImages.Length; Start passes 3, which shows all three rows.
@@ -247,9 +247,9 @@ public class MissionController : MonoBehaviour
 
     private void DeactiveStick()
     {
-        foreach (GameObject i in Sticks)
+        foreach (GameObject stick in Sticks)
         {
-            i.SetActive(false);
+            stick.SetActive(false);
         }
     }
 
@@ -307,9 +307,9 @@ public class MissionController : MonoBehaviour
         _mediumCompleted = 0;
         _hardCompleted = 0;
 
-        foreach (EndlessMissionElement i in _easyGroup)
+        foreach (EndlessMissionElement element in _easyGroup)
         {
-            if (i.Status == MissionStatus.Awarded)
+            if (element.Status == MissionStatus.Awarded)
             {
                 _easyCompleted++;
             }
@@ -322,9 +322,9 @@ public class MissionController : MonoBehaviour
             }
         }
 
-        foreach (EndlessMissionElement i in _mediumGroup)
+        foreach (EndlessMissionElement element in _mediumGroup)
         {
-            if (i.Status == MissionStatus.Awarded)
+            if (element.Status == MissionStatus.Awarded)
             {
                 _mediumCompleted++;
             }
@@ -335,9 +335,9 @@ public class MissionController : MonoBehaviour
             }
         }
 
-        foreach (EndlessMissionElement i in _hardGroup)
+        foreach (EndlessMissionElement element in _hardGroup)
         {
-            if (i.Status == MissionStatus.Awarded)
+            if (element.Status == MissionStatus.Awarded)
             {
                 _hardCompleted++;
             }
@@ -360,9 +360,9 @@ public class MissionController : MonoBehaviour
     /// </summary>
     public void CheckStatusComplete()
     {
-        foreach (EndlessMissionElement i in _endlessMissionList)
+        foreach (EndlessMissionElement element in _endlessMissionList)
         {
-            i.CheckStatusComplete();
+            element.CheckStatusComplete();
         }
     }
 }

@@ -55,8 +55,8 @@ public class PlayerManager : MonoBehaviour
             lineRenderer.GetComponent<Collider2D>().enabled = false;
         }
 
-        Rigidbody2D[] abs = GetComponentsInChildren<Rigidbody2D>();
-        foreach (var item in abs)
+        Rigidbody2D[] bodies = GetComponentsInChildren<Rigidbody2D>();
+        foreach (var item in bodies)
         {
             item.gravityScale = 0.7f;
         }
@@ -65,10 +65,10 @@ public class PlayerManager : MonoBehaviour
     /// <summary>
     /// Releases every constraint after one second. Nothing shown starts this coroutine.
     /// </summary>
-    IEnumerator FreezeAandB(Rigidbody2D[] abs)
+    IEnumerator FreezeAandB(Rigidbody2D[] bodies)
     {
         yield return new WaitForSeconds(1f);
-        foreach (var item in abs)
+        foreach (var item in bodies)
         {
             item.constraints = RigidbodyConstraints2D.None;
         }

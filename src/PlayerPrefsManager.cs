@@ -28,7 +28,7 @@ public class PlayerPrefsManager : MonoBehaviour
 	string keyPowerGetDot = "PowerGetDot";
 	const string KeyIceCube = "skeyIcecube";
 	readonly string keyWoodenBox = "swoodenkey";
-	readonly string findSkullDontbreak = "findskull";
+	readonly string findSkullFromBox = "findskull";
 	readonly string restrictCollectWood = "restrictCollectWood";
 	readonly string powerCollectWood = "powerCollectWood";
 	readonly string stretchBreakBoxFindTreasure = "stretchBreakBoxFindTreasure";
@@ -325,7 +325,7 @@ public class PlayerPrefsManager : MonoBehaviour
 
 	public void SetFindSkullFromBox(int value)
 	{
-		PlayerPrefs.SetInt(findSkullDontbreak, value);
+		PlayerPrefs.SetInt(findSkullFromBox, value);
 		PlayerPrefs.Save();
 	}
 
@@ -342,7 +342,7 @@ public class PlayerPrefsManager : MonoBehaviour
 	{
 		get
 		{
-			return PlayerPrefs.GetInt(findSkullDontbreak, 0);
+			return PlayerPrefs.GetInt(findSkullFromBox, 0);
 		}
 	}
 
@@ -416,9 +416,9 @@ public class PlayerPrefsManager : MonoBehaviour
 
 	//      star Data
 
-	public void SetStarData(int score)
+	public void SetStarData(int star)
 	{
-		PlayerPrefs.SetInt(starDataKey, score);
+		PlayerPrefs.SetInt(starDataKey, star);
 		PlayerPrefs.Save();
 	}
 
@@ -455,9 +455,9 @@ public class PlayerPrefsManager : MonoBehaviour
 
 
 	// Save Last Star After play
-	public void SetLastStarInScene(int score)
+	public void SetLastStarInScene(int star)
 	{
-		PlayerPrefs.SetInt(lastStarKey, score);
+		PlayerPrefs.SetInt(lastStarKey, star);
 		PlayerPrefs.Save();
 	}
 
@@ -741,9 +741,9 @@ public class PlayerPrefsManager : MonoBehaviour
 		SetSlowCount(current);
 	}
 
-	public void SetLastStage(int score)
+	public void SetLastStage(int stage)
 	{
-		PlayerPrefs.SetInt(lastStageKey, score);
+		PlayerPrefs.SetInt(lastStageKey, stage);
 		PlayerPrefs.Save();
 	}
 

@@ -13,16 +13,16 @@ public class ResponsiveBackground : MonoBehaviour
     /// </summary>
     private void Resize()
     {
-        var _spriteRenderer = GetComponent<SpriteRenderer>();
-        if (_spriteRenderer == null)
+        var spriteRenderer = GetComponent<SpriteRenderer>();
+        if (spriteRenderer == null)
         {
             return;
         }
 
         transform.localScale = new Vector3(1, 1, 1);
 
-        var spriteWith = _spriteRenderer.sprite.bounds.size.x;
-        var spriteHeight = _spriteRenderer.sprite.bounds.size.y;
+        var spriteWidth = spriteRenderer.sprite.bounds.size.x;
+        var spriteHeight = spriteRenderer.sprite.bounds.size.y;
 
         var worldScreenHeight = Camera.main.orthographicSize * 2f;
         // Example: orthographicSize 5 gives a height of 10 world units. On a 1080×1920 screen the
@@ -31,7 +31,7 @@ public class ResponsiveBackground : MonoBehaviour
 
         //scale X
         var scale = transform.localScale;
-        scale.x = worldScreenWidth / spriteWith;
+        scale.x = worldScreenWidth / spriteWidth;
         transform.localScale = scale;
 
         //scale Y

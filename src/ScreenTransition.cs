@@ -45,7 +45,7 @@ public class ScreenTransition : MonoBehaviour
         PlayerPrefsManager.Instance.ResetContinueCount();
 
         // Mission counters are cleared only when a GamePlayManager exists and the current scene is
-        // Original; otherwise they carry over to the next scene.
+        // a story scene; otherwise they carry over to the next scene.
         if (GamePlayManager.Instance != null)
         {
             if (GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode)
