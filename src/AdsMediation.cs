@@ -81,7 +81,7 @@ public class AdsMediation : MonoBehaviour
         }
         else if (AdsType == AdsType.OnlyUnity)
         {
-            InterstitialAdsUnity.Instance.RequestInterstial();
+            InterstitialAdsUnity.Instance.RequestInterstitial();
         }
         else if (AdsType == AdsType.OnlyApplovin)
         {
@@ -97,7 +97,7 @@ public class AdsMediation : MonoBehaviour
         {
             // The four-network values preload Unity, FAN and AppLovin only. AdMob is not requested
             // from here, although ShowInterstitialAds still tries it last.
-            InterstitialAdsUnity.Instance.RequestInterstial();
+            InterstitialAdsUnity.Instance.RequestInterstitial();
             FBInterstitial.Instance.LoadInterstitial();
             ApplovinListener.Instance.RequestInterstitial();
         }
@@ -105,7 +105,7 @@ public class AdsMediation : MonoBehaviour
         {
             // The three-network values do request AdMob, because it is one of their three
             // networks.
-            InterstitialAdsUnity.Instance.RequestInterstial();
+            InterstitialAdsUnity.Instance.RequestInterstitial();
             FBInterstitial.Instance.LoadInterstitial();
             AdmobManager.Instance.RequestInterstitial();
         }

@@ -196,7 +196,7 @@ public class AppsFlyerManager : MonoBehaviour
         Analytics.CustomEvent("Pause_popup_showed");
     }
 
-    public void LogButtonConinueInPause()
+    public void LogButtonContinueInPause()
     {
         Analytics.CustomEvent("Button_continue_in_pause_press");
     }
@@ -339,7 +339,7 @@ public class AppsFlyerManager : MonoBehaviour
         Analytics.CustomEvent("Button_buy_800_stars_success");
     }
 
-    public void LogBuy1800StarsSuccesse()
+    public void LogBuy1800StarsSuccess()
     {
         Analytics.CustomEvent("Button_buy_1800_stars_success");
     }

@@ -70,7 +70,7 @@
   /// </summary>
   private readonly int _stretchHash = Animator.StringToHash("stretch");
   
-  private readonly int _restrictchHash = Animator.StringToHash("restrict");
+  private readonly int _restrictHash = Animator.StringToHash("restrict");
   
   private readonly int _powerHash = Animator.StringToHash("power");
   
@@ -179,7 +179,7 @@
     {
      if (StageManager.Instance.StageIndex == 2)
      {
-      _instructionAnim.SetTrigger(_restrictchHash);
+      _instructionAnim.SetTrigger(_restrictHash);
      }
      else if (StageManager.Instance.StageIndex == 3)
      {
@@ -400,8 +400,8 @@
   {
     PlayerPrefsManager.Instance.SetTypeMissionComplete(i,j);
     MissionController.Instance.CheckStatusComplete();
-    PlayerPrefsManager.Instance.AddAnnouceMission(1);
-    MissionController.Instance.ChangeMissionAnnouceNumber();
+    PlayerPrefsManager.Instance.AddAnnounceMission(1);
+    MissionController.Instance.ChangeMissionAnnounceNumber();
   }
 
   /// <summary>
@@ -920,7 +920,7 @@
      // Saves the current StageIndex as the highest stage passed. StageIndex must still be the
      // stage being played.
      PlayerPrefsManager.Instance.SetMaximumStagePassed(StageManager.Instance.StageIndex);
-     PlayerPrefsManager.Instance.SetStageStandy(StageManager.Instance.StageIndex);
+     PlayerPrefsManager.Instance.SetStageStandby(StageManager.Instance.StageIndex);
      GamePlayUIManager.Instance.GameSuccess();
     }
    }
@@ -1517,17 +1517,17 @@
   /// per-stage flag. This is the only path that clears both, so a goal met earlier can be lost
   /// again later in the same round.
   /// </summary>
-  private void SetOrResetMissionComplete(bool complete,int stageId, int misisonId,Mission mission)
+  private void SetOrResetMissionComplete(bool complete,int stageId, int missionId,Mission mission)
   {
    if (complete)
    {
     mission.Complete = true;
-    PlayerPrefsManager.Instance.SetStageMissionComplete(stageId, misisonId);
+    PlayerPrefsManager.Instance.SetStageMissionComplete(stageId, missionId);
    }
    else
    {
     mission.Complete = false;
-    PlayerPrefsManager.Instance.ResetStageMissionComplete(stageId, misisonId);
+    PlayerPrefsManager.Instance.ResetStageMissionComplete(stageId, missionId);
    }
   }
  }

@@ -57,7 +57,7 @@ public class InterstitialAdsUnity : MonoBehaviour
         if (result == ShowResult.Finished)
         {
             AdsEventUtils.FinishInterstitialAction();
-            RequestInterstial();
+            RequestInterstitial();
         }
     }
 
@@ -68,13 +68,13 @@ public class InterstitialAdsUnity : MonoBehaviour
         var isReady = Monetization.IsReady(placementId);
         if (!isReady)
         {
-            RequestInterstial();
+            RequestInterstitial();
         }
 
         return isReady;
     }
 
-    public void RequestInterstial()
+    public void RequestInterstitial()
     {
         Monetization.Initialize(gameID, TestMode);
     }

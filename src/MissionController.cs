@@ -103,7 +103,7 @@ public class MissionController : MonoBehaviour
         MissionShow(3);
 
         ChangeStarDataText();
-        ChangeMissionAnnouceNumber();
+        ChangeMissionAnnounceNumber();
         // Delayed by 0.1 seconds of scaled time, which runs here because the game is not yet
         // paused; the mission elements presumably set their Status in their own Start, so counting
         // immediately could read stale values.
@@ -208,8 +208,8 @@ public class MissionController : MonoBehaviour
         AppsFlyerManager.Instance.LogClaimEndlessMode(MissionTypee, MissionNumber);
         // Lowers the stored unclaimed count by one before the badge is refreshed, so the badge
         // shows the new value.
-        PlayerPrefsManager.Instance.SubtractAnnouceMission(1);
-        ChangeMissionAnnouceNumber();
+        PlayerPrefsManager.Instance.SubtractAnnounceMission(1);
+        ChangeMissionAnnounceNumber();
 
         // Counts are recomputed after the Status change above so the just-claimed mission is
         // included.
@@ -282,7 +282,7 @@ public class MissionController : MonoBehaviour
         _starData.text = PlayerPrefsManager.Instance.GetStarData.ToString();
     }
 
-    public void ChangeMissionAnnouceNumber()
+    public void ChangeMissionAnnounceNumber()
     {
         // The badge is shown and its animation replayed only while at least one mission is
         // unclaimed; at zero it is hidden.

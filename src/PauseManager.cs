@@ -84,7 +84,7 @@ public class PauseManager : MonoBehaviour
 
     private void Resume()
     {
-        AppsFlyerManager.Instance.LogButtonConinueInPause();
+        AppsFlyerManager.Instance.LogButtonContinueInPause();
 
         Time.timeScale = 1;
 

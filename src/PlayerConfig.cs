@@ -38,7 +38,7 @@ public class PlayerConfig : MonoBehaviour
     private RotatorState _rotatorState;
 
     private static PlayerConfig _playerConfig;
-    private float _cacheDistane;
+    private float _cacheDistance;
 
     private int _skin;
 
@@ -49,7 +49,7 @@ public class PlayerConfig : MonoBehaviour
     {
         // Keeps the inspector distance so Distance can be changed at runtime and later restored
         // through CacheDistance.
-        _cacheDistane = _distance;
+        _cacheDistance = _distance;
         SetupForSkin();
       
     }
@@ -93,7 +93,7 @@ public class PlayerConfig : MonoBehaviour
     }
 
     public float Distance { get => _distance; set => _distance = value; }
-    public float CacheDistance => _cacheDistane;
+    public float CacheDistance => _cacheDistance;
     public float SpeedPeriod1 => _speedPeriod1Period1;
     public float SpeedPeriod2 => _speedPeriod1Period2;
     public float SpeedPeriod3 => _speedPeriod1Period3;

@@ -432,7 +432,7 @@ public class PlayerPrefsManager : MonoBehaviour
 	public void SubtractAmountStarToData(int amount)
 	{
 		int current = GetStarData;
-		// No floor is applied here, unlike SubtractAnnouceMission, so the balance can go below
+		// No floor is applied here, unlike SubtractAnnounceMission, so the balance can go below
 		// zero.
 		current -= amount;
 		SetStarData(current);
@@ -997,7 +997,7 @@ public class PlayerPrefsManager : MonoBehaviour
     }
 
 
-    public void SetStageStandy(int value)
+    public void SetStageStandby(int value)
     {
         // value only decides whether to write. What is stored is the stage after the maximum
         // passed, or 0 once that would pass 60. With a maximum of 12, 13 is stored; with 60, 0 is
@@ -1015,7 +1015,7 @@ public class PlayerPrefsManager : MonoBehaviour
         
     }
 
-    public int GetStageStandy
+    public int GetStageStandby
     {
         get
         {
@@ -1222,27 +1222,27 @@ public class PlayerPrefsManager : MonoBehaviour
 		return PlayerPrefs.GetInt(key) == 1;
 	}
 
-	public void SetAnnouceMission(int value)
+	public void SetAnnounceMission(int value)
 	{
 		PlayerPrefs.SetInt(keyAnnounce, value);
 		PlayerPrefs.Save();
 	}
 
-	public void AddAnnouceMission(int amount)
+	public void AddAnnounceMission(int amount)
 	{
 		int current = GetAnnounceMission;
 		current += amount;
-		SetAnnouceMission(current);
+		SetAnnounceMission(current);
 	}
 
-	public void SubtractAnnouceMission(int amount)
+	public void SubtractAnnounceMission(int amount)
 	{
 		int current = GetAnnounceMission;
 		current -= amount;
 		// Clamps at zero, so subtracting 5 from 3 stores 0.
 		if (current <= 0)
 			current = 0;
-		SetAnnouceMission(current);
+		SetAnnounceMission(current);
 	}
 
 	public int GetAnnounceMission

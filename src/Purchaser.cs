@@ -42,11 +42,11 @@ public class Purchaser : MonoBehaviour
 
     private void Awake()
     {
-        IapManager = InititalizeIap();
+        IapManager = InitializeIap();
         IapManager.HandleSuccessPurchase += PurchaseSuccess;
     }
 
-    IAPManager InititalizeIap()
+    IAPManager InitializeIap()
     {
         var products = new List<IAPProduct>();
 
@@ -109,7 +109,7 @@ public class Purchaser : MonoBehaviour
                 ShopManager.Instance.UpdateCurrentStar(PlayerPrefsManager.Instance.GetStarData);
             }
 
-            AppsFlyerManager.Instance.LogBuy1800StarsSuccesse();
+            AppsFlyerManager.Instance.LogBuy1800StarsSuccess();
         }
 
 

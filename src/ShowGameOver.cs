@@ -113,7 +113,7 @@ public class ShowGameOver : MonoBehaviour
         if (TypeOfScene == SceneType.StoriesMode)
         {
             _nextStage.gameObject.SetActive(false);
-            _nextStage.onClick.AddListener(SuccesToNextStage);
+            _nextStage.onClick.AddListener(SuccessToNextStage);
         }
     }
 
@@ -295,7 +295,7 @@ public class ShowGameOver : MonoBehaviour
     /// SceneManager.LoadScene completes on a later frame, so NextPressed is already set when scene
     /// 3 starts. StageIndex has already moved to the next stage.
     /// </summary>
-    private void SuccesToNextStage()
+    private void SuccessToNextStage()
     {
         AudioManager.Instance.PlayButtonClickSound();
         StageManager.Instance.StageIndex++;
@@ -363,7 +363,7 @@ public class ShowGameOver : MonoBehaviour
         if (PlayerPrefsManager.Instance.TotalDeaths >= _deathCountForAds &&
             InternetCheck.Instance.HasInternet() && AdsMediation.Instance.IsInterstitialReady() && !WatchVideoToContinue)
         {
-            ShowInterstialAdsAndReset();
+            ShowInterstitialAdsAndReset();
             return true;
         }
         return false;
@@ -373,7 +373,7 @@ public class ShowGameOver : MonoBehaviour
     /// The death count resets even when the remove-ads flag suppresses the ad; the claim popup then
     /// shows at once.
     /// </summary>
-    private void ShowInterstialAdsAndReset()
+    private void ShowInterstitialAdsAndReset()
     {
         _gameOverGroup.alpha = 0;
         _gameOverGroup.blocksRaycasts = false;
@@ -463,7 +463,7 @@ public class ShowGameOver : MonoBehaviour
         {
             PlayerPrefsManager.Instance.SetStagePlayLastOfMap(StageManager.Instance.StageIndex);
             PlayerPrefsManager.Instance.SetMaximumStagePassed(StageManager.Instance.StageIndex);
-            PlayerPrefsManager.Instance.SetStageStandy(StageManager.Instance.StageIndex);
+            PlayerPrefsManager.Instance.SetStageStandby(StageManager.Instance.StageIndex);
             SceneManager.LoadScene(3);
         }
 
@@ -539,7 +539,7 @@ public class ShowGameOver : MonoBehaviour
     /// → 0. CountDownOverCo keeps its own count, so a game over during this countdown leaves it
     /// alone.
     /// </summary>
-    IEnumerator CountDownCo(Text counText)
+    IEnumerator CountDownCo(Text countText)
     {
         _timeCache = _timer;
         while (_timeCache > 0)
@@ -551,9 +551,9 @@ public class ShowGameOver : MonoBehaviour
                 _timeCache = 0;
             }
 
-            if (counText != null)
+            if (countText != null)
             {
-                counText.text = _timeCache.ToString(NumberFormatInfo.InvariantInfo);
+                countText.text = _timeCache.ToString(NumberFormatInfo.InvariantInfo);
             }
         }
     }
@@ -562,17 +562,17 @@ public class ShowGameOver : MonoBehaviour
     /// Counts down, holds "0" for one more second, then hides the label. A null label makes this
     /// end at once.
     /// </summary>
-    IEnumerator CountDownOverCo(CanvasGroup cg, Text counText)
+    IEnumerator CountDownOverCo(CanvasGroup cg, Text countText)
     {
-        if (counText != null && !counText.gameObject.activeInHierarchy)
+        if (countText != null && !countText.gameObject.activeInHierarchy)
         {
-            counText.gameObject.SetActive(true);
+            countText.gameObject.SetActive(true);
         }
 
         var timeCache = _timer;
-        if (counText != null)
+        if (countText != null)
         {
-            counText.text = timeCache.ToString(NumberFormatInfo.InvariantInfo);
+            countText.text = timeCache.ToString(NumberFormatInfo.InvariantInfo);
             while (timeCache > 0)
             {
                 yield return new WaitForSeconds(1);
@@ -582,10 +582,10 @@ public class ShowGameOver : MonoBehaviour
                     timeCache = 0;
                 }
 
-                counText.text = timeCache.ToString(NumberFormatInfo.InvariantInfo);
+                countText.text = timeCache.ToString(NumberFormatInfo.InvariantInfo);
             }
             yield return new WaitForSeconds(1);
-            counText.gameObject.SetActive(false);
+            countText.gameObject.SetActive(false);
         }
     }
 

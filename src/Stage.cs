@@ -47,7 +47,7 @@ public class Stage : MonoBehaviour
             ActiveButtonStage();
             SetCupForPassStage();
         }
-        else if (IsStageStanby())
+        else if (IsStageStandby())
         {
             ActiveButtonStage();
         }
@@ -62,11 +62,11 @@ public class Stage : MonoBehaviour
         }
     }
 
-    private bool IsStageStanby()
+    private bool IsStageStandby()
     {
-        // GetStageStandy is a single index, so only one stage is on standby; it opens even though
+        // GetStageStandby is a single index, so only one stage is on standby; it opens even though
         // it is not passed.
-        if (PlayerPrefsManager.Instance.GetStageStandy == _stageIndex)
+        if (PlayerPrefsManager.Instance.GetStageStandby == _stageIndex)
         {
             return true;
         }
@@ -101,7 +101,7 @@ public class Stage : MonoBehaviour
         AudioManager.Instance.PlayButtonClickSound();
         // Set before any check, so pressing a locked stage also records its index.
         StageManager.Instance.StageIndex = _stageIndex;
-        if (IsStageStanby() || IsStagePassed())
+        if (IsStageStandby() || IsStagePassed())
         {
             // Multiples of 20 close a map and skip SetMap, so the stored map stays unchanged.
             if (_stageIndex % 20 == 0)
@@ -132,7 +132,7 @@ public class Stage : MonoBehaviour
             }
             else
             {
-                StageController.Instance.ShowUncompleteAnnoune();
+                StageController.Instance.ShowUncompleteAnnounce();
             }
         }
     }

@@ -112,7 +112,7 @@ public class StageController : MonoBehaviour
         ShowPanel(_incomingAnnounceGroup);
     }
 
-    public void ShowUncompleteAnnoune()
+    public void ShowUncompleteAnnounce()
     {
         ShowPanel(_uncompleteAnnounceGroup);
     }

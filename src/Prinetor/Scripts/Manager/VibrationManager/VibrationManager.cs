@@ -29,10 +29,10 @@ namespace Prinetor.Scripts.Manager.VibrationManager
         /// Does nothing while the player's vibration setting is off. The setting is read on each
         /// call.
         /// </summary>
-        public void Vibrate(int timeInMilisecond)
+        public void Vibrate(int timeInMillisecond)
         {
             if (Enabled)
-                DeviceVibration.Vibrate(timeInMilisecond);
+                DeviceVibration.Vibrate(timeInMillisecond);
         }
     }
 }
