@@ -218,9 +218,8 @@ public class AppsFlyerManager : MonoBehaviour
 
     public void LogBuyStretchAtScene()
     {
-        var whatScene = "";
         // Any scene type other than Stories is reported as "Endless".
-        whatScene = GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode ? "Stories" : "Endless";
+        var whatScene = GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode ? "Stories" : "Endless";
 
         var eventName = "BuyStretchAtScene";
         var eventValue = new Dictionary<string, object>
@@ -232,8 +231,7 @@ public class AppsFlyerManager : MonoBehaviour
 
     public void LogBuyRestrictAtScene()
     {
-        var whatScene = "";
-        whatScene = GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode ? "Stories" : "Endless";
+        var whatScene = GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode ? "Stories" : "Endless";
 
         var eventName = "BuyRestrictAtScene";
         var eventValue = new Dictionary<string, object>
@@ -245,8 +243,7 @@ public class AppsFlyerManager : MonoBehaviour
 
     public void LogBuyPowerAtScene()
     {
-        var whatScene = "";
-        whatScene = GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode ? "Stories" : "Endless";
+        var whatScene = GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode ? "Stories" : "Endless";
 
         var eventName = "BuyPowerAtScene";
         var eventValue = new Dictionary<string, object>
@@ -258,8 +255,7 @@ public class AppsFlyerManager : MonoBehaviour
 
     public void LogBuySlowAtScene()
     {
-        var whatScene = "";
-        whatScene = GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode ? "Stories" : "Endless";
+        var whatScene = GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode ? "Stories" : "Endless";
 
         var eventName = "BuySlowAtScene";
         var eventValue = new Dictionary<string, object>
@@ -275,8 +271,7 @@ public class AppsFlyerManager : MonoBehaviour
     /// </summary>
     public void UseItemStretch()
     {
-        var whatScene = "";
-        whatScene = GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode ? "Stories" : "Endless";
+        var whatScene = GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode ? "Stories" : "Endless";
 
         var eventName = "SupportItem_Extend_used";
         var eventValue = new Dictionary<string, object>
@@ -288,8 +283,7 @@ public class AppsFlyerManager : MonoBehaviour
 
     public void UseItemRestrict()
     {
-        var whatScene = "";
-        whatScene = GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode ? "Stories" : "Endless";
+        var whatScene = GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode ? "Stories" : "Endless";
 
         var eventName = "SupportItem_Shorten_used";
         var eventValue = new Dictionary<string, object>
@@ -301,8 +295,7 @@ public class AppsFlyerManager : MonoBehaviour
 
     public void UseItemPower()
     {
-        var whatScene = "";
-        whatScene = GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode ? "Stories" : "Endless";
+        var whatScene = GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode ? "Stories" : "Endless";
 
         var eventName = "SupportItem_Power_used";
         var eventValue = new Dictionary<string, object>
@@ -314,8 +307,7 @@ public class AppsFlyerManager : MonoBehaviour
 
     public void UseItemSlow()
     {
-        var whatScene = "";
-        whatScene = GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode ? "Stories" : "Endless";
+        var whatScene = GamePlayManager.Instance.TypeOfScene == SceneType.StoriesMode ? "Stories" : "Endless";
 
         var eventName = "SupportItem_Slow_used";
         var eventValue = new Dictionary<string, object>

@@ -10,8 +10,7 @@ public class AudioUI : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        bool audioStatus = PlayerPrefsManager.Instance.AudioEnabled;
-        UpdateIcons(audioStatus);
+        UpdateIcons(PlayerPrefsManager.Instance.AudioEnabled);
     }
 
     /// <summary>

@@ -16,7 +16,6 @@ public class Background : MonoBehaviour
         int typeBackground;
         if (TypeOfScene == SceneType.StoriesMode)
         {
-            typeBackground = 0;
             if (StageManager.Instance.StageIndex <= 20)
             {
                 typeBackground = 0;
@@ -48,8 +47,7 @@ public class Background : MonoBehaviour
         }
         else
         {
-            int levelMap = PlayerPrefsManager.Instance.GetMap;
-            _backgroundSprite.sprite = Backgrounds[levelMap];
+            _backgroundSprite.sprite = Backgrounds[PlayerPrefsManager.Instance.GetMap];
         }
     }
 

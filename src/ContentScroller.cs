@@ -42,9 +42,8 @@ public class ContentScroller : MonoBehaviour
         _content.pivot = new Vector2(0.5f, 0.5f);
         
         _container.sizeDelta = new Vector2(_container.sizeDelta.x, height);
-        // Half the height, so 1220 gives Y = -610.
-        float Y = -height / 2;
-        _container.anchoredPosition = new Vector2(0, Y);
+        // Half the height, so 1220 gives a y of -610.
+        _container.anchoredPosition = new Vector2(0, -height / 2);
 
     }
     

@@ -115,23 +115,16 @@ public class EndlessMissionElement : MonoBehaviour
         }
         else if (this.MissionType == MissionType.Medium)
         {
-            Image starMedium1 = transform.GetChild(0).transform.GetChild(0).GetComponent<Image>();
-            Image starMedium2 = transform.GetChild(1).transform.GetChild(0).GetComponent<Image>();
-
-            this._mediumStars[0] = starMedium1;
-            this._mediumStars[1] = starMedium2;
+            this._mediumStars[0] = transform.GetChild(0).transform.GetChild(0).GetComponent<Image>();
+            this._mediumStars[1] = transform.GetChild(1).transform.GetChild(0).GetComponent<Image>();
             
             this._missionName    = transform.GetChild(2).GetComponent<Text>();
         }
         else if (this.MissionType == MissionType.Hard)
         {
-            Image starHard1 = transform.GetChild(0).transform.GetChild(0).GetComponent<Image>();
-            Image starHard2 = transform.GetChild(1).transform.GetChild(0).GetComponent<Image>();
-            Image starHard3 = transform.GetChild(2).transform.GetChild(0).GetComponent<Image>();
-
-            this._hardStars[0] = starHard1;
-            this._hardStars[1] = starHard2;
-            this._hardStars[2] = starHard3;
+            this._hardStars[0] = transform.GetChild(0).transform.GetChild(0).GetComponent<Image>();
+            this._hardStars[1] = transform.GetChild(1).transform.GetChild(0).GetComponent<Image>();
+            this._hardStars[2] = transform.GetChild(2).transform.GetChild(0).GetComponent<Image>();
             
             this._missionName  = transform.GetChild(3).GetComponent<Text>();
         }

@@ -9,14 +9,12 @@ public class HandleStar : MonoBehaviour
     public void SetStarDataText()
     {
         // Shows the stored star total.
-        int starData = PlayerPrefsManager.Instance.GetStarData;
-        _starText.text = starData.ToString();
+        _starText.text = PlayerPrefsManager.Instance.GetStarData.ToString();
     }
 
     public void SetStarTextWhenOver()
     {
         // Shows the stars from the last scene, for the game-over screen.
-        int starData = PlayerPrefsManager.Instance.GetLastStarInScene;
-        _starText.text = starData.ToString();
+        _starText.text = PlayerPrefsManager.Instance.GetLastStarInScene.ToString();
     }
 }

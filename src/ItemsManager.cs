@@ -332,22 +332,18 @@ public class ItemsManager : MonoBehaviour
             // the opposite.
             if (PlayerRotator.Instance.RootA)
             {
-                float tempDistance = _stretchCache;
-                
                 PlayerRotator.Instance.TempPositionSpriteA =
-                    PlayerConfig.Instance.SpriteA.transform.localPosition.y + tempDistance;
+                    PlayerConfig.Instance.SpriteA.transform.localPosition.y + _stretchCache;
                 PlayerRotator.Instance.TempPositionSpriteB =
-                    PlayerConfig.Instance.SpriteB.transform.localPosition.y + tempDistance;
+                    PlayerConfig.Instance.SpriteB.transform.localPosition.y + _stretchCache;
             }
             
             else if (!PlayerRotator.Instance.RootA)
             {
-                float tempDistance = _stretchCache;
-                
                 PlayerRotator.Instance.TempPositionSpriteA =
-                    PlayerConfig.Instance.SpriteA.transform.localPosition.y - tempDistance;
+                    PlayerConfig.Instance.SpriteA.transform.localPosition.y - _stretchCache;
                 PlayerRotator.Instance.TempPositionSpriteB =
-                    PlayerConfig.Instance.SpriteB.transform.localPosition.y - tempDistance;
+                    PlayerConfig.Instance.SpriteB.transform.localPosition.y - _stretchCache;
             }
             
             StretchValue.GetComponent<Animator>().SetTrigger(_shakeHash);
@@ -406,23 +402,19 @@ public class ItemsManager : MonoBehaviour
             if (PlayerRotator.Instance.RootA)
             {
                 
-                float tempDistance = _stretchCache;
-                
                 PlayerRotator.Instance.TempPositionSpriteA =
-                    PlayerConfig.Instance.SpriteA.transform.localPosition.y - tempDistance;
+                    PlayerConfig.Instance.SpriteA.transform.localPosition.y - _stretchCache;
                 
                 PlayerRotator.Instance.TempPositionSpriteB =
-                    PlayerConfig.Instance.SpriteB.transform.localPosition.y - tempDistance;
+                    PlayerConfig.Instance.SpriteB.transform.localPosition.y - _stretchCache;
             }
             
             else if (!PlayerRotator.Instance.RootA)
             {
-                float tempDistance = _stretchCache;
-                
                 PlayerRotator.Instance.TempPositionSpriteA =
-                    PlayerConfig.Instance.SpriteA.transform.localPosition.y + tempDistance;
+                    PlayerConfig.Instance.SpriteA.transform.localPosition.y + _stretchCache;
                 PlayerRotator.Instance.TempPositionSpriteB =
-                    PlayerConfig.Instance.SpriteB.transform.localPosition.y + tempDistance;
+                    PlayerConfig.Instance.SpriteB.transform.localPosition.y + _stretchCache;
             }
 
             _usingExtendOrShorten = true;
@@ -655,8 +647,7 @@ public class ItemsManager : MonoBehaviour
                 // Fill drains from 1 to 0 over _tempTime, the duration captured in Awake. With
                 // _timeToStretch = 5, fill is 0.6 after 2 seconds. Time.deltaTime is scaled, so
                 // during slow motion the fill drains more slowly.
-                float tempCount = time / _tempTime;
-                img.fillAmount = tempCount;
+                img.fillAmount = time / _tempTime;
             }
             else
             {

@@ -150,8 +150,7 @@ public class MissionController : MonoBehaviour
 
         for (int i = 0; i < diffCount; i++)
         {
-            bool completeOrNot = EndlessMissionManager.Instance.TotalMissions[type].TypeMissions[index].Missions[i].Complete;
-            Sticks[i].SetActive(completeOrNot);
+            Sticks[i].SetActive(EndlessMissionManager.Instance.TotalMissions[type].TypeMissions[index].Missions[i].Complete);
         }
 
         EndlessMissionUtils.EndlessMissionDetail(type, index, MissionTexts);

@@ -289,8 +289,7 @@ public class PlayerRotator : MonoBehaviour
             {
                 // With no item active, B is held at the configured distance every frame, which
                 // overrides any stretched y.
-                var pos = PlayerConfig.Instance.Distance;
-                PlayerConfig.Instance.SpriteB.transform.localPosition = new Vector3(PlayerConfig.Instance.SpriteB.transform.localPosition.x, pos,
+                PlayerConfig.Instance.SpriteB.transform.localPosition = new Vector3(PlayerConfig.Instance.SpriteB.transform.localPosition.x, PlayerConfig.Instance.Distance,
                     PlayerConfig.Instance.SpriteB.transform.localPosition.z);
                 _connector.SetPosition(1, PlayerConfig.Instance.SpriteA.transform.localPosition);
                 _connector.SetPosition(0, PlayerConfig.Instance.SpriteB.transform.localPosition);

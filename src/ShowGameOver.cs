@@ -173,8 +173,7 @@ public class ShowGameOver : MonoBehaviour
     /// </summary>
     public void ContinueAfterVideo()
     {
-        var index = SceneManager.GetActiveScene().buildIndex;
-        SceneManager.LoadScene(index);
+        SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
     }
 
     /// <summary>
@@ -206,8 +205,7 @@ public class ShowGameOver : MonoBehaviour
             PlayerPrefsManager.Instance.SetStretchBreakBoxFindTreasure(0);
         }
 
-        var index = SceneManager.GetActiveScene().buildIndex;
-        SceneManager.LoadScene(index);
+        SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
     }
 
     /// <summary>
@@ -283,8 +281,7 @@ public class ShowGameOver : MonoBehaviour
             AppsFlyerManager.Instance.LogButtonReplayEndlessPress();
         }
         AudioManager.Instance.PlayButtonClickSound();
-        int index = SceneManager.GetActiveScene().buildIndex;
-        SceneManager.LoadScene(index);
+        SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
     }
 
     #endregion
@@ -602,8 +599,7 @@ public class ShowGameOver : MonoBehaviour
             {
                 yield return new WaitForEndOfFrame();
                 time -= Time.deltaTime;
-                var val = time / _timer;
-                fillAmountImage.fillAmount = val;
+                fillAmountImage.fillAmount = time / _timer;
             }
         }
         else
@@ -613,8 +609,7 @@ public class ShowGameOver : MonoBehaviour
             {
                 yield return new WaitForEndOfFrame();
                 time -= Time.deltaTime;
-                var val = time / _timer;
-                fillAmountImage.fillAmount = val;
+                fillAmountImage.fillAmount = time / _timer;
             }
         }
     }
@@ -629,8 +624,7 @@ public class ShowGameOver : MonoBehaviour
         {
             yield return new WaitForEndOfFrame();
             time -= Time.deltaTime;
-            var val = time / _timer;
-            fillAmountImage.fillAmount = val;
+            fillAmountImage.fillAmount = time / _timer;
         }
         SceneManager.LoadScene(3);
     }
@@ -647,37 +641,25 @@ public class ShowGameOver : MonoBehaviour
     {
         if (over)
         {
-            var mission1Stick = Missions[0].GetChild(0).transform.GetChild(0);
-            var mission2Stick = Missions[1].GetChild(0).transform.GetChild(0);
-            var mission3Stick = Missions[2].GetChild(0).transform.GetChild(0);
-            Sticks.Add(mission1Stick);
-            Sticks.Add(mission2Stick);
-            Sticks.Add(mission3Stick);
+            Sticks.Add(Missions[0].GetChild(0).transform.GetChild(0));
+            Sticks.Add(Missions[1].GetChild(0).transform.GetChild(0));
+            Sticks.Add(Missions[2].GetChild(0).transform.GetChild(0));
 
 
-            var mission1Content = Missions[0].GetChild(1);
-            var mission2Content = Missions[1].GetChild(1);
-            var mission3Content = Missions[2].GetChild(1);
-            Contents.Add(mission1Content);
-            Contents.Add(mission2Content);
-            Contents.Add(mission3Content);
+            Contents.Add(Missions[0].GetChild(1));
+            Contents.Add(Missions[1].GetChild(1));
+            Contents.Add(Missions[2].GetChild(1));
         }
         else
         {
-            var mission1Stick = MissionsSuccess[0].GetChild(0).transform.GetChild(0);
-            var mission2Stick = MissionsSuccess[1].GetChild(0).transform.GetChild(0);
-            var mission3Stick = MissionsSuccess[2].GetChild(0).transform.GetChild(0);
-            SticksSuccess.Add(mission1Stick);
-            SticksSuccess.Add(mission2Stick);
-            SticksSuccess.Add(mission3Stick);
+            SticksSuccess.Add(MissionsSuccess[0].GetChild(0).transform.GetChild(0));
+            SticksSuccess.Add(MissionsSuccess[1].GetChild(0).transform.GetChild(0));
+            SticksSuccess.Add(MissionsSuccess[2].GetChild(0).transform.GetChild(0));
 
 
-            var mission1Content = MissionsSuccess[0].GetChild(1);
-            var mission2Content = MissionsSuccess[1].GetChild(1);
-            var mission3Content = MissionsSuccess[2].GetChild(1);
-            ContentsSuccess.Add(mission1Content);
-            ContentsSuccess.Add(mission2Content);
-            ContentsSuccess.Add(mission3Content);
+            ContentsSuccess.Add(MissionsSuccess[0].GetChild(1));
+            ContentsSuccess.Add(MissionsSuccess[1].GetChild(1));
+            ContentsSuccess.Add(MissionsSuccess[2].GetChild(1));
         }
     }
 
@@ -686,20 +668,14 @@ public class ShowGameOver : MonoBehaviour
     /// </summary>
     private void GetMissionDetailForShowTarget()
     {
-        var mission1Stick = MissionDetails[0].GetChild(0).transform.GetChild(0);
-        var mission2Stick = MissionDetails[1].GetChild(0).transform.GetChild(0);
-        var mission3Stick = MissionDetails[2].GetChild(0).transform.GetChild(0);
-        DetailSticks.Add(mission1Stick);
-        DetailSticks.Add(mission2Stick);
-        DetailSticks.Add(mission3Stick);
+        DetailSticks.Add(MissionDetails[0].GetChild(0).transform.GetChild(0));
+        DetailSticks.Add(MissionDetails[1].GetChild(0).transform.GetChild(0));
+        DetailSticks.Add(MissionDetails[2].GetChild(0).transform.GetChild(0));
 
 
-        var mission1Content = MissionDetails[0].GetChild(1);
-        var mission2Content = MissionDetails[1].GetChild(1);
-        var mission3Content = MissionDetails[2].GetChild(1);
-        DetailContents.Add(mission1Content);
-        DetailContents.Add(mission2Content);
-        DetailContents.Add(mission3Content);
+        DetailContents.Add(MissionDetails[0].GetChild(1));
+        DetailContents.Add(MissionDetails[1].GetChild(1));
+        DetailContents.Add(MissionDetails[2].GetChild(1));
     }
 
     private void SetContentForMission(bool over)

@@ -10,8 +10,7 @@ public class VibrationUI : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        bool vibrationStatus = PlayerPrefsManager.Instance.VibrationEnabled;
-        UpdateIcons(vibrationStatus);
+        UpdateIcons(PlayerPrefsManager.Instance.VibrationEnabled);
     }
 
     /// <summary>
