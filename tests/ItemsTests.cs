@@ -51,7 +51,7 @@ public class ItemsTests : GameTest
         LoadRound();
         Host.Frame(5);
         var prefs = PlayerPrefsManager.Instance;
-        Assert.Equal(2f, DotSeparation(), 2);
+        Assert.Equal(Scenes.Distance, DotSeparation(), 2);
 
         ItemButton("_stretchButton").onClick.Invoke();
         Assert.Equal(1, prefs.StretchCount);
@@ -68,8 +68,8 @@ public class ItemsTests : GameTest
         Assert.Equal(2.5f, DotSeparation(), 2);
 
         Host.Seconds(4.5f);
-        Assert.Equal(2f, PlayerConfig.Instance.Distance);
-        Assert.Equal(2f, DotSeparation(), 2);
+        Assert.Equal(Scenes.Distance, PlayerConfig.Instance.Distance);
+        Assert.Equal(Scenes.Distance, DotSeparation(), 2);
         Assert.True(ItemButton("_stretchButton").enabled);
         Assert.True(ItemButton("_restrictButton").enabled);
         Assert.Equal(1, prefs.StretchCount);
@@ -157,7 +157,7 @@ public class ItemsTests : GameTest
         Assert.Equal(1, prefs.GetBuyStretch());
         Assert.Equal("1", ItemsManager.Instance.StretchValue.text);
         Assert.False(ItemButton("_stretchButton").transform.GetChild(1).gameObject.activeSelf);
-        Assert.Equal(2f, PlayerConfig.Instance.Distance);
+        Assert.Equal(Scenes.Distance, PlayerConfig.Instance.Distance);
 
         ItemButton("_restrictButton").onClick.Invoke();
         Assert.Equal(240, prefs.GetStarData);
@@ -209,7 +209,7 @@ public class ItemsTests : GameTest
         Assert.Equal("+", ItemsManager.Instance.PowerValue.text);
         Assert.False(prefs.Power);
         Assert.Equal(1f, Time.timeScale);
-        Assert.Equal(2f, PlayerConfig.Instance.Distance);
+        Assert.Equal(Scenes.Distance, PlayerConfig.Instance.Distance);
     }
 
     [Fact]
